@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace Galrevia
+{
+	public partial class MainForm : Form
+	{
+	}
+}
