@@ -724,13 +724,6 @@ namespace Galrevia
                  Console.Write(ioE);
              }
         }
-        private static String HtmlText(String value)
-        {
-            // HtmlEncode may not encode the apostrophe on this framework. The extra Replace turns
-            // it into &#39; so that values stay inside the single-quoted attributes of the results
-            // page.
-            return WebUtility.HtmlEncode(value).Replace("'", "&#39;");
-        }
         private void filenameB_Click(object sender, EventArgs e)
         {
             // These two handlers keep filenameB and contentB mutually exclusive, and mark the

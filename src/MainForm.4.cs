@@ -13,7 +13,6 @@ using System.Net.NetworkInformation;
 
 namespace Galrevia
 {
-	[ComVisibleAttribute(true), PermissionSet(SecurityAction.Demand, Name="FullTrust")]
 	public partial class MainForm : Form
 	{
 		#region On Search Do22

@@ -723,18 +723,6 @@ namespace Galrevia
 			
 		}
 		
-		/// <summary>
-		/// Attributes on the results page are written in single quotes (href='...'), so apostrophes
-		/// are also encoded to &amp;#39;. Otherwise a path such as "O'Neil" would end the href
-		/// early.
-		/// </summary>
-		private static string HtmlText(string text)
-		{
-			// The encoding covers <, >, & and double quotes. The apostrophe replacement covers the
-			// single-quoted attributes.
-			return WebUtility.HtmlEncode(text).Replace("'", "&#39;");
-		}
-		
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing) {

@@ -475,6 +475,7 @@ namespace Galrevia
 			searchButton2.Click += new System.EventHandler(this.searchButton_Click);
 			
 			toolStripTextBox2.Size = new System.Drawing.Size(200, 25);
+			toolStripTextBox2.TextBox.MinimumSize = new System.Drawing.Size(200, 25);
 			toolStripTextBox2.ToolTipText = tooltipSearchBox;
 			toolStripTextBox2.Click += new System.EventHandler(this.toolStripTextBox2_Click);
 			
@@ -520,6 +521,7 @@ namespace Galrevia
 			toolStrip2.Items.AddRange(new ToolStripItem[] {toolStripTextBox1, goButton});
 			
 			toolStripTextBox1.Size = new System.Drawing.Size(744, 25);
+			toolStripTextBox1.TextBox.MinimumSize = new System.Drawing.Size(744, 25);
 			toolStripTextBox1.ToolTipText = tooltipAddress;
 			toolStripTextBox1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.toolStripTextBox1_KeyDown);
 			toolStripTextBox1.Click += new System.EventHandler(this.toolStripTextBox1_Click);
@@ -626,6 +628,7 @@ namespace Galrevia
 			catch (System.IO.IOException E){Console.Write(E);}
 			catch (System.Runtime.InteropServices.ExternalException E){Console.Write(E);}
 			catch (System.InvalidOperationException E){Console.Write(E);}
+			catch (System.Security.Principal.IdentityNotMappedException E){Console.Write(E);}
 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
