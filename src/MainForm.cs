@@ -398,8 +398,9 @@ namespace Galrevia
 		}
 
 		/// <summary>
-		/// Does the same save as OnFileExit for when the window is closed. Application.Exit can
-		/// raise closing again, so both paths may write the file twice.
+		/// Does the same save as OnFileExit for when the window is closed. Application.Exit raises
+		/// closing too, so both paths may write the file twice; closing the main window ends the
+		/// program by itself, and calling Application.Exit from here would raise closing again.
 		/// </summary>
 		private void Form1_Closing(object sender, CancelEventArgs e)
 		{
@@ -421,7 +422,6 @@ namespace Galrevia
 				FileNotFoundException error = exception;
 				Console.Write(error);
 			}
-			Application.Exit();
 		}
 
 		/// <summary>
