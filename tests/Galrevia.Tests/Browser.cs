@@ -23,7 +23,8 @@ namespace Galrevia.Tests
 		readonly List<System.Windows.Forms.Timer> timers = new List<System.Windows.Forms.Timer>();
 
 		/// <param name="prepare">changes the install folder before the program starts</param>
-		public Browser(Action<Browser> prepare = null)
+		/// <param name="start">false: no MainForm is made, the test starts the program itself</param>
+		public Browser(Action<Browser> prepare = null, bool start = true)
 		{
 			Environment.SetEnvironmentVariable("MONO_BROWSER_ENGINE", "webkit");
 			Root = Path.Combine(Path.GetTempPath(), "galrevia-" + Guid.NewGuid().ToString("N"));
@@ -37,7 +38,75 @@ namespace Galrevia.Tests
 			{
 				prepare(this);
 			}
-			Form = new MainForm();
+			if (start)
+			{
+				Form = new MainForm();
+				Form.Show();
+			}
+		}
+
+		public WebBrowser Web
+		{
+			get { return Get<WebBrowser>("webBrowser1"); }
+		}
+
+		/// <summary>The page engine's view of the page, inside the WebBrowser control.</summary>
+		public TextBox View
+		{
+			get { return (TextBox)Web.Controls[0]; }
+		}
+
+		/// <summary>
+		/// Writes a page into the install folder; returns its address as the program sees it,
+		/// file:///C:/Program%20Files%20(x86)/PRIBETOR-Voyager/name.
+		/// </summary>
+		public string Page(string name, string html)
+		{
+			File.WriteAllText(PathOf(name), html);
+			return new Uri(Install + "/" + name).AbsoluteUri;
+		}
+
+		public string Status
+		{
+			get { return Get<ToolStripStatusLabel>("toolStripStatusLabel1").Text; }
+		}
+
+		public ToolStripTextBox AddressBar
+		{
+			get { return Get<ToolStripTextBox>("toolStripTextBox1"); }
+		}
+
+		public ToolStripTextBox SearchBar
+		{
+			get { return Get<ToolStripTextBox>("toolStripTextBox2"); }
+		}
+
+		/// <summary>Navigates as the program does and waits for the page.</summary>
+		public string Open(string address)
+		{
+			Web.Navigate(address);
+			return Loaded();
+		}
+
+		/// <summary>Pumps the message loop until a page has loaded; returns its address.</summary>
+		public string Loaded()
+		{
+			WaitFor(() => Web.Document != null);
+			return Web.Document == null ? null : Web.Url.AbsoluteUri;
+		}
+
+		/// <summary>Runs a protected On... method of a control, as a mouse or key event does.</summary>
+		public static void Raise(Control control, string method, EventArgs e)
+		{
+			control.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
+		}
+
+		/// <summary>Clicks the page at the first character of the given text.</summary>
+		public void ClickText(string text)
+		{
+			System.Drawing.Point at = View.GetPositionFromCharIndex(View.Text.IndexOf(text));
+			Raise(View, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, at.X + 1, at.Y + 1, 0));
+			Raise(View, "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, at.X + 1, at.Y + 1, 0));
 		}
 
 		/// <summary>Full path of a file under the install folder.</summary>
@@ -65,9 +134,9 @@ namespace Galrevia.Tests
 		}
 
 		/// <summary>Runs one of MainForm's event handlers, as its menu item or button does.</summary>
-		public void Click(string handler)
+		public void Click(string handler, EventArgs e = null)
 		{
-			typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, new object[] { Form, EventArgs.Empty });
+			typeof(MainForm).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Form, new object[] { Form, e ?? EventArgs.Empty });
 		}
 
 		/// <summary>
@@ -76,11 +145,16 @@ namespace Galrevia.Tests
 		/// </summary>
 		public Func<bool> Answer(string caption, Action<Form> act)
 		{
+			return Answer(f => f.Text == caption, act);
+		}
+
+		public Func<bool> Answer(Func<Form, bool> which, Action<Form> act)
+		{
 			bool seen = false;
 			System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
 			timer.Tick += delegate
 			{
-				Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == caption && f.Visible);
+				Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => which(f) && f.Visible);
 				if (shown != null)
 				{
 					timer.Stop();
@@ -97,6 +171,32 @@ namespace Galrevia.Tests
 		public Func<bool> Dismiss(string caption)
 		{
 			return Answer(caption, f => f.Close());
+		}
+
+		/// <summary>Answers Mono's file dialog captioned caption ("Open", "Save As") with a path.</summary>
+		public Func<bool> ChooseFile(string caption, string path)
+		{
+			return Answer(caption, dialog =>
+			{
+				All<ComboBox>(dialog).First(box => box.GetType() == typeof(ComboBox) && box.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+				((Button)dialog.AcceptButton).PerformClick();
+			});
+		}
+
+		/// <summary>The controls of a type inside a control, at any depth.</summary>
+		public static IEnumerable<T> All<T>(Control parent) where T : Control
+		{
+			foreach (Control control in parent.Controls)
+			{
+				if (control is T)
+				{
+					yield return (T)control;
+				}
+				foreach (T inner in All<T>(control))
+				{
+					yield return inner;
+				}
+			}
 		}
 
 		/// <summary>Pumps the message loop until the condition holds, at most ten seconds.</summary>
@@ -117,7 +217,10 @@ namespace Galrevia.Tests
 			{
 				timer.Dispose();
 			}
-			Form.Dispose();
+			if (Form != null)
+			{
+				Form.Dispose();
+			}
 			Environment.CurrentDirectory = oldDirectory;
 			Directory.Delete(Root, true);
 		}
