@@ -32,7 +32,7 @@ namespace Mono.WebKit
 			this.url = url;
 			Match titleMatch = TitleTag.Match(source);
 			title = titleMatch.Success ? Decode(titleMatch.Groups[1].Value).Trim() : "";
-			html = new Element("html", "", source);
+			html = new Element("", source);
 			StringBuilder shown = new StringBuilder(title.Length > 0 ? title + "\n\n" : "");
 			StringBuilder plain = new StringBuilder();
 			string content = Hidden.Replace(source, "");
@@ -55,7 +55,7 @@ namespace Mono.WebKit
 				bool closing = tag.Groups[1].Value.Length > 0;
 				if (name == "a" && !closing && link == null)
 				{
-					link = new Element("a", tag.Groups[3].Value, tag.Value);
+					link = new Element(tag.Groups[3].Value, tag.Value);
 					link.Start = shown.Length;
 					linkText = plain.Length;
 					shown.Append('[');
@@ -80,7 +80,7 @@ namespace Mono.WebKit
 				}
 			}
 			Shown = shown.ToString();
-			body = new Element("body", "", "");
+			body = new Element("", "");
 			body.Text = plain.ToString().Trim();
 		}
 
@@ -140,7 +140,6 @@ namespace Mono.WebKit
 	class Element : Node, IElement
 	{
 		static readonly Regex Attribute = new Regex(@"([\w-]+)\s*=\s*(?:""([^""]*)""|'([^']*)'|([^\s>]+))");
-		readonly string tagName;
 		readonly string outerHtml;
 		readonly Dictionary<string, string> attributes = new Dictionary<string, string>();
 		internal string Text = "";
@@ -148,9 +147,8 @@ namespace Mono.WebKit
 		internal int End;
 		EventHandler onclick;
 
-		public Element(string tagName, string attributeText, string outerHtml)
+		public Element(string attributeText, string outerHtml)
 		{
-			this.tagName = tagName;
 			this.outerHtml = outerHtml;
 			foreach (Match attribute in Attribute.Matches(attributeText))
 			{
@@ -174,12 +172,12 @@ namespace Mono.WebKit
 			return attributes.TryGetValue(name.ToLowerInvariant(), out value) ? value : "";
 		}
 
-		public bool HasAttribute(string name) { return attributes.ContainsKey(name.ToLowerInvariant()); }
-		public string TagName { get { return tagName; } }
 		public string OuterHTML { get { return outerHtml; } set { throw new NotImplementedException(); } }
 		public string OuterText { get { return Text; } set { throw new NotImplementedException(); } }
-		public string InnerText { get { return Text; } set { throw new NotImplementedException(); } }
 
+		public bool HasAttribute(string name) { throw new NotImplementedException(); }
+		public string TagName { get { throw new NotImplementedException(); } }
+		public string InnerText { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
 		public IElement AppendChild(IElement child) { throw new NotImplementedException(); }
 		public void Blur() { throw new NotImplementedException(); }
 		public void Focus() { throw new NotImplementedException(); }

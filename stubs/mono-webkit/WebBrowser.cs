@@ -41,7 +41,6 @@ namespace Mono.WebKit
 			return true;
 		}
 
-		public bool Initialized { get { return true; } }
 		public IDocument Document { get { return document; } }
 		public INavigation Navigation { get { return this; } }
 		public IWindow Window { get { return window; } }
@@ -256,6 +255,7 @@ namespace Mono.WebKit
 #pragma warning restore 67
 
 		public bool Offline { get { throw new NotImplementedException(); } set { throw new NotImplementedException(); } }
+		public bool Initialized { get { throw new NotImplementedException(); } }
 		public int HistoryCount { get { throw new NotImplementedException(); } }
 		public void ExecuteScript(string script) { throw new NotImplementedException(); }
 		public void Render(byte[] data) { throw new NotImplementedException(); }

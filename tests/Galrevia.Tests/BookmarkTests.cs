@@ -71,5 +71,64 @@ namespace Galrevia.Tests
 				Assert.False(File.Exists(browser.PathOf("Bookmarks/Work/Sport.xml")));
 			}
 		}
+
+		[Fact]
+		public void OpenBookmarksListsTheRootBookmarksThenEachFolderWithItsOwn()
+		{
+			using (Browser browser = new Browser())
+			{
+				browser.Loaded();
+				Directory.CreateDirectory(browser.PathOf("Bookmarks/Work"));
+				browser.WriteSetting("Bookmarks/Work/Sport.xml", "file:///sport.html");
+				browser.WriteSetting("Bookmarks/News.xml", "file:///news.html");
+				browser.Click("OpenBookmarks_Click");
+
+				Assert.Equal(new System.Uri(Browser.Install + "/Bookmarks.html").AbsoluteUri, browser.Loaded());
+				string page = File.ReadAllText(browser.PathOf("Bookmarks.html"));
+				int news = page.IndexOf("<a href='file:///news.html'>News</a>");
+				int work = page.IndexOf("> Work<br>");
+				int sport = page.IndexOf("<a href='file:///sport.html'>Sport</a>");
+				Assert.True(news > 0 && work > news && sport > work, page);
+			}
+		}
+
+		[Fact]
+		public void DeleteBookmarkDeleteFolderAndMoveBookmarkChangeTheBookmarkFiles()
+		{
+			using (Browser browser = new Browser())
+			{
+				browser.Loaded();
+				foreach (string folder in new[] { "Work", "Home", "Old" })
+				{
+					Directory.CreateDirectory(browser.PathOf("Bookmarks/" + folder));
+				}
+				foreach (string bookmark in new[] { "News", "Work/News", "Work/Sport", "Old/Gone" })
+				{
+					browser.WriteSetting("Bookmarks/" + bookmark + ".xml", "file:///" + bookmark + ".html");
+				}
+				foreach (string[] change in new[]
+				{
+					new[] { "MoveBookmark_Click", "PRIBETOR-Voyager Move Bookmark", "Sport", "Work", "Home" },
+					new[] { "DeleteBookmark_Click", "PRIBETOR-Voyager Delete Bookmark - Single File", "News" },
+					new[] { "DeleteFolder_Click", "PRIBETOR-Voyager Delete Bookmark - Folder", "Old" },
+				})
+				{
+					browser.Answer(change[1], popup =>
+					{
+						TextBox[] boxes = popup.Controls.OfType<TextBox>().ToArray();
+						for (int i = 0; i < boxes.Length; i++)
+						{
+							boxes[i].Text = change[2 + i];
+						}
+						popup.Close();
+					});
+					browser.Click(change[0]);
+				}
+
+				Assert.Equal(new[] { "Home/Sport.xml" }, Directory.GetFiles(browser.PathOf("Bookmarks"), "*", SearchOption.AllDirectories)
+					.Select(f => f.Substring(browser.PathOf("Bookmarks/").Length)).ToArray());
+				Assert.Equal(new[] { "Home", "Work" }, Directory.GetDirectories(browser.PathOf("Bookmarks")).Select(Path.GetFileName).OrderBy(n => n).ToArray());
+			}
+		}
 	}
 }
