@@ -129,7 +129,7 @@ namespace Galrevia.Tests
 		}
 
 		[Fact]
-		public void BrowseDesktopOpensAFileThatIsNoImageInTheBrowser()
+		public void BrowseDesktopOpensAFileInTheBrowserAndAnImageInTheImageViewer()
 		{
 			using (Browser browser = new Browser())
 			{
@@ -140,6 +140,40 @@ namespace Galrevia.Tests
 				Assert.True(chosen());
 				Assert.Equal(new Uri(browser.PathOf("notes.txt")).AbsoluteUri, browser.Loaded());
 				Assert.Contains("Notes of the day", browser.Web.Document.Body.OuterText);
+
+				new System.Drawing.Bitmap(720, 480).Save(browser.PathOf("photo.png"), System.Drawing.Imaging.ImageFormat.Png);
+				string opened = null;
+				browser.ChooseFile("Open", browser.PathOf("photo.png"));
+				browser.Answer("PRIBETOR-Voyager Image Viewer (Scale to 360)", viewer =>
+				{
+					opened = viewer.Controls.OfType<StatusStrip>().Single().Items[0].Text;
+					viewer.Close();
+				});
+				browser.Click("openDesktopMenuItem_Click");
+				Assert.Equal("Image Opened:  photo.png", opened);
+			}
+		}
+
+		[Fact]
+		public void SaveAsPageSetupPrintAndPreviewSetTheStatusBeforeTheBrowsersDialog()
+		{
+			using (Browser browser = new Browser())
+			{
+				browser.Loaded();
+				foreach (string[] command in new[]
+				{
+					new[] { "saveAsToolStripMenuItem_Click", "Save Document or Page Offline" },
+					new[] { "pageSetupToolStripMenuItem_Click", "Page Setup" },
+					new[] { "printToolStripMenuItem_Click", "Print Dialog" },
+					new[] { "printPreviewToolStripMenuItem_Click", "Print Preview" },
+					new[] { "printButton_Click", "Printing Your Document" },
+				})
+				{
+					// Mono's WebBrowser has none of these dialogs: it throws NotImplementedException.
+					Exception thrown = Record.Exception(() => browser.Click(command[0]));
+					Assert.IsType<NotImplementedException>(thrown.InnerException);
+					Assert.Equal(command[1], browser.Status);
+				}
 			}
 		}
 
