@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
 using Mono.WebBrowser.DOM;
@@ -31,7 +32,7 @@ namespace Mono.WebKit
 			this.browser = browser;
 			this.url = url;
 			Match titleMatch = TitleTag.Match(source);
-			title = titleMatch.Success ? Decode(titleMatch.Groups[1].Value).Trim() : "";
+			title = titleMatch.Success ? WebUtility.HtmlDecode(titleMatch.Groups[1].Value).Trim() : "";
 			html = new Element("", source);
 			StringBuilder shown = new StringBuilder(title.Length > 0 ? title + "\n\n" : "");
 			StringBuilder plain = new StringBuilder();
@@ -42,7 +43,7 @@ namespace Mono.WebKit
 			int at = 0;
 			foreach (Match tag in Tag.Matches(content + "<end>"))
 			{
-				string text = Decode(content.Substring(at, Math.Min(tag.Index, content.Length) - at));
+				string text = WebUtility.HtmlDecode(content.Substring(at, Math.Min(tag.Index, content.Length) - at));
 				if (!pre)
 				{
 					text = Regex.Replace(text, @"\s+", " ");
@@ -82,11 +83,6 @@ namespace Mono.WebKit
 			Shown = shown.ToString();
 			body = new Element("", "");
 			body.Text = plain.ToString().Trim();
-		}
-
-		static string Decode(string text)
-		{
-			return System.Net.WebUtility.HtmlDecode(text);
 		}
 
 		/// <summary>The link shown at this character of the page's text, if any.</summary>
@@ -152,7 +148,7 @@ namespace Mono.WebKit
 			this.outerHtml = outerHtml;
 			foreach (Match attribute in Attribute.Matches(attributeText))
 			{
-				attributes[attribute.Groups[1].Value.ToLowerInvariant()] = System.Net.WebUtility.HtmlDecode(attribute.Groups[2].Value + attribute.Groups[3].Value + attribute.Groups[4].Value);
+				attributes[attribute.Groups[1].Value.ToLowerInvariant()] = WebUtility.HtmlDecode(attribute.Groups[2].Value + attribute.Groups[3].Value + attribute.Groups[4].Value);
 			}
 		}
 

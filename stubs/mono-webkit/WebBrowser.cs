@@ -90,7 +90,7 @@ namespace Mono.WebKit
 			if (pending != null)
 			{
 				loads++;
-				Finish(pending, "<html><head><title>Stopped</title></head><body>Loading stopped: " + WebUtility.HtmlEncode(pending) + "</body></html>", "Stopped");
+				Finish(pending, Page("Stopped", WebUtility.HtmlEncode("Loading stopped: " + pending)), "Stopped");
 			}
 		}
 
@@ -170,7 +170,7 @@ namespace Mono.WebKit
 				}
 				catch (System.Exception e)
 				{
-					html = "<html><head><title>Page not available</title></head><body>" + WebUtility.HtmlEncode("Cannot open " + address + ": " + e.Message) + "</body></html>";
+					html = Page("Page not available", WebUtility.HtmlEncode("Cannot open " + address + ": " + e.Message));
 				}
 				Post(delegate { if (load == loads) Finish(address, html, "Done"); });
 			});
@@ -208,14 +208,20 @@ namespace Mono.WebKit
 				{
 					list += "<a href='" + WebUtility.HtmlEncode(new Uri(Path.GetFullPath(entry)).AbsoluteUri) + "'>" + WebUtility.HtmlEncode(Path.GetFileName(entry)) + "</a><br>";
 				}
-				return "<html><head><title>" + name + "</title></head><body>" + list + "</body></html>";
+				return Page(name, list);
 			}
 			string text = File.ReadAllText(path);
 			if (path.EndsWith(".htm", StringComparison.OrdinalIgnoreCase) || path.EndsWith(".html", StringComparison.OrdinalIgnoreCase))
 			{
 				return text;
 			}
-			return "<html><head><title>" + name + "</title></head><body><pre>" + WebUtility.HtmlEncode(text) + "</pre></body></html>";
+			return Page(name, "<pre>" + WebUtility.HtmlEncode(text) + "</pre>");
+		}
+
+		/// <summary>A page the engine writes itself: a title and the body's HTML.</summary>
+		static string Page(string title, string body)
+		{
+			return "<html><head><title>" + title + "</title></head><body>" + body + "</body></html>";
 		}
 
 		/// <summary>Runs work on the UI thread: Mono's X11 driver is not thread-safe.</summary>
