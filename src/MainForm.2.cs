@@ -44,6 +44,12 @@ namespace Galrevia
 	                    	catch (FileNotFoundException ex)
 	                    	{
 	                    		Console.Write(ex);
+	                    		return;
+	                    	} 
+	                    	catch (UnauthorizedAccessException ex)
+	                    	{
+	                    		Console.Write(ex);
+	                    		return;
 	                    	} 
 	                    	try 
 			  	   		{
@@ -62,9 +68,14 @@ namespace Galrevia
 	                    	catch (FileNotFoundException ex)
 	                    	{
 	                    		Console.Write(ex);
+	                    		return;
 	                    	} 
-	                    	// The confirmation is shown even if either write above failed and was
-	                    	// caught.
+	                    	catch (UnauthorizedAccessException ex)
+	                    	{
+	                    		Console.Write(ex);
+	                    		return;
+	                    	} 
+	                    	// The confirmation is shown only once both writes above have succeeded.
 	                    	string homenews = ("Your new Home Page is: " + changehomeDlg.FileName.ToString());
         					MessageBox.Show(homenews.ToString(), HomeCap, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     	}
@@ -83,11 +94,10 @@ namespace Galrevia
     	        	Font pagefont = new Font("Georgia", 9F, System.Drawing.FontStyle.Regular);
     	        	string sourcetitle = "PRIBETOR-Voyager Page Source View";
         	Icon viewicon = new Icon("C:/Program Files (x86)/PRIBETOR-Voyager/Images/galrevialogo.ico");
-        	// The page title is treated as a file name only to take its last path segment for the
-        	// status label; an empty title throws ArgumentException, caught below, and no window
-        	// opens.
-        	FileInfo resourceName = new System.IO.FileInfo(webBrowser1.Document.Title);
-        	string newresource = ("Page Viewed:  " + resourceName.Name.ToString());
+        	// The status label shows the last path segment of the page title; a page without a
+        	// title shows none.
+        	string pagetitle = webBrowser1.DocumentTitle;
+        	string newresource = ("Page Viewed:  " + pagetitle.Substring(pagetitle.LastIndexOfAny(new char[] { '/', '\\' }) + 1));
         	
         	Form sourceForm = new Form();
         		
@@ -152,9 +162,9 @@ namespace Galrevia
                         boxsave.AddExtension = true;
                         if (boxsave.ShowDialog() == DialogResult.OK)
 						{
-					 	 // A chosen name must end in lowercase ".txt" to be written; choosing "All
+					 	 // A chosen name must end in ".txt", in any case, to be written; choosing "All
 					 	 // Files" with another extension silently saves nothing.
-					 	 if (boxsave.FileName.EndsWith(".txt"))
+					 	 if (boxsave.FileName.EndsWith(".txt", StringComparison.OrdinalIgnoreCase))
 						    	{
 							    pageBox.SaveFile(boxsave.FileName,RichTextBoxStreamType.PlainText);
 						     	}
@@ -182,7 +192,7 @@ namespace Galrevia
                         boxsave.AddExtension = true;
                         if (boxsave.ShowDialog() == DialogResult.OK)
 						{
-					 	 if (boxsave.FileName.EndsWith(".txt"))
+					 	 if (boxsave.FileName.EndsWith(".txt", StringComparison.OrdinalIgnoreCase))
 						    	{
 							    pageBox.SaveFile(boxsave.FileName,RichTextBoxStreamType.PlainText);
 						     	}
@@ -200,8 +210,14 @@ namespace Galrevia
 			        sourceForm.Controls.Add(this.titleLabel22);
 			        
         		sourceForm.ShowDialog();
+        		sourceForm.Dispose();
+        		viewicon.Dispose();
         		}
         		catch (ArgumentException el)
+        		{
+        			Console.Write(el);
+        		}
+        		catch (NullReferenceException el)
         		{
         			Console.Write(el);
         		}
@@ -229,8 +245,8 @@ namespace Galrevia
 				  }
 				}
 				/// <summary>
-				/// Document is null before the first page loads; that NullReferenceException is not
-				/// among the caught types.
+				/// Document is null before the first page loads; that NullReferenceException is
+				/// caught.
 				/// </summary>
 				private void OnToolsFocusDoc_Click(object sender, EventArgs e)
 				{
@@ -242,6 +258,10 @@ namespace Galrevia
 				    }
 				  }
 				  catch (System.UnauthorizedAccessException er)
+				  {
+				  	Console.Write(er);
+				  }
+				  catch (NullReferenceException er)
 				  {
 				  	Console.Write(er);
 				  }
@@ -660,10 +680,9 @@ namespace Galrevia
             		return;
             	if (address.Equals("about:blank")) 
             		return;
-            	// The Uri constructor rejects addresses without a scheme such as "example.com";
-            	// that UriFormatException ends the method without any message. goButton_Click
-            	// passes the raw string to Navigate instead, which does not go through this check.
-            	webBrowser1.Navigate(new System.Uri(address));
+            	// The address goes to the browser as typed, as goButton_Click does, so one without
+            	// a scheme such as "example.com" opens too.
+            	webBrowser1.Navigate(address);
             	webBrowser1.Document.Focus();
              
         }
@@ -780,6 +799,7 @@ namespace Galrevia
     			textBox1.SelectionStart = 0;
     			textBox1.Paste();
 			    Clipboard.Clear();
+			    koob.Dispose();
 			}
 			else if (!(dsizex > 360))
 			{
@@ -796,6 +816,7 @@ namespace Galrevia
 			optForm.Controls.Add(this.titleLabel);
 			
 			optForm.ShowDialog();
+			dng.Dispose();
 			}
 				else {
     	try
@@ -868,6 +889,11 @@ namespace Galrevia
         {	
         	try
         	{
+        		// Another handler may be waiting on the worker; its run ends first.
+        		while (worker.IsBusy)
+        		{
+        			Application.DoEvents();
+        		}
         		worker.RunWorkerAsync();
             	while (worker.IsBusy)
             	{

@@ -257,8 +257,12 @@ namespace Galrevia
         }
         private void webBrowser1_DocumentTitleChanged(System.Object sender, System.EventArgs e)
         {
-            // This runs on every title change, so a title change arriving while the worker is busy
-            // makes RunWorkerAsync throw. This handler has no catch.
+            // This runs on every title change, also while another handler waits on the worker;
+            // that run ends first, as RunWorkerAsync throws while the worker is busy.
+            while (this.worker.IsBusy)
+            {
+                Application.DoEvents();
+            }
             this.worker.RunWorkerAsync();
 
             while (this.worker.IsBusy)
@@ -316,9 +320,9 @@ namespace Galrevia
                         this.toolStripStatusLabel1.Text = this.statusbrowsefolderText;
                     }
                     
-		            // worker22 runs OnSearchDo on a pool thread, which reads control state and
-		            // calls webBrowser1.Navigate from off the UI thread. Any exception that
-		            // escapes is reported by worker22_RunWorkerCompleted as the generic error box.
+		            // worker22 hands OnSearchDo to the UI thread, which reads control state and
+		            // calls webBrowser1.Navigate. Any exception that escapes is reported by
+		            // worker22_RunWorkerCompleted as the generic error box.
 		            worker22.RunWorkerAsync();
 		            
 		            while(this.worker22.IsBusy)
@@ -348,7 +352,7 @@ namespace Galrevia
 				{
 					DirectoryInfo searchFolder = new DirectoryInfo(choicePassFolder);
                 	
-					OnSearchDo(searchFolder);
+					this.Invoke((MethodInvoker)delegate { OnSearchDo(searchFolder); });
 				}
 			}
 		}
@@ -364,7 +368,12 @@ namespace Galrevia
                 try
                 {
                     // When this runs from worker22, the UI thread is already spinning DoEvents in
-                    // folderButton_Click. This nested wait therefore loops on a pool thread.
+                    // folderButton_Click, and this nested wait loops inside it. A run of the worker
+                    // that another handler waits on ends first.
+                    while (this.worker.IsBusy)
+                    {
+                        Application.DoEvents();
+                    }
                     this.worker.RunWorkerAsync();
 
                     while (this.worker.IsBusy)
@@ -392,13 +401,13 @@ namespace Galrevia
                     sr.Text = header1.ToString() + header2.ToString() + header3.ToString() + header4.ToString();
 
                     IFormatProvider provider = NumberFormatInfo.InvariantInfo;
-                    String nmrl = "";
+                    String nmrl = "1";
 
                     try
                     {
                         // numeral.xml holds the running number used to name each results file.
                         // Only a missing file is caught here, and the stream is left open if
-                        // reading throws.
+                        // reading throws. Without the file the count starts again at 1.
                         Stream stream = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/numeral.xml", FileMode.Open);
                         XmlTextReader reader = new XmlTextReader(stream);
 
@@ -416,10 +425,9 @@ namespace Galrevia
                         Console.Write(fnfE);
                     }
 
-                    // A missing or empty numeral.xml leaves nmrl as "", which Convert.ToDecimal
-                    // rejects with a FormatException. None of the catch clauses here take that
-                    // type, so it escapes this method. The decimal is cast to Int32, so a stored
-                    // "3.7" becomes 3 while the file name still uses the text "3.7".
+                    // A missing numeral.xml, or one without text, leaves nmrl as "1". The decimal
+                    // is cast to Int32, so a stored "3.7" becomes 3 while the file name still uses
+                    // the text "3.7".
                     int numval = (Int32)Convert.ToDecimal(nmrl, provider);
                     // The file name is built from the stored text, not from numval. For a stored
                     // "7" the page goes to basic7.html, and the counter is then written back as
@@ -460,6 +468,7 @@ namespace Galrevia
                     // The RichTextBox is used only as a text buffer. PlainText saving writes the
                     // HTML markup as-is, with no RTF wrapping.
                     sr.SaveFile(tmpFile, RichTextBoxStreamType.PlainText);
+                    sr.Dispose();
 
                     // checked makes a counter at Int32.MaxValue throw OverflowException instead of
                     // wrapping to a negative number. That type is not caught below, so the counter
@@ -471,8 +480,7 @@ namespace Galrevia
                     {
                         String message = code;
                         // FileMode.Create truncates numeral.xml before writing. If writing fails
-                        // partway, the next read may find no text node and fail at the
-                        // Convert.ToDecimal above.
+                        // partway, the next read may find no text node and start again at 1.
                         FileStream stream = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/numeral.xml", FileMode.Create);
                         XmlTextWriter writer = new XmlTextWriter(stream, Encoding.UTF8);
 
@@ -543,6 +551,10 @@ namespace Galrevia
                 {
                     try
                     {
+                        while (this.worker.IsBusy)
+                        {
+                            Application.DoEvents();
+                        }
                         this.worker.RunWorkerAsync();
 
                         while (this.worker.IsBusy)
@@ -570,7 +582,7 @@ namespace Galrevia
                         sr.Text = header1.ToString() + header2.ToString() + header3.ToString() + header4.ToString();
 
                         IFormatProvider provider = NumberFormatInfo.InvariantInfo;
-                        String nmrl = "";
+                        String nmrl = "1";
 
                         try
                         {
@@ -603,12 +615,9 @@ namespace Galrevia
                             fullName = file.FullName.ToString();
                             name = file.Name.ToString();
 
-                            // This reads each whole file as text with the default reader and never
-                            // disposes it. Binary or very large files are read in full, and an
-                            // unreadable file raises an IOException or
-                            // UnauthorizedAccessException. That ends the whole search in the outer
-                            // catch, so no results page is written.
-                            String matchList = file.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+                            // This reads each whole file as text with the default reader. Binary or
+                            // very large files are read in full; an unreadable file is skipped.
+                            String matchList = FileText(file).ToLowerInvariant().ToString();
 
                             if (matchList.Contains(searchItem.ToLowerInvariant()))
                             {
@@ -626,6 +635,7 @@ namespace Galrevia
                         }
                         sr.AppendText(fini.ToString());
                         sr.SaveFile(tmpFile, RichTextBoxStreamType.PlainText);
+                        sr.Dispose();
 
                         Int32 vPlus = checked(numval + 1);
                         String code = Convert.ToString(vPlus, provider);
@@ -825,7 +835,7 @@ namespace Galrevia
 				{
 					DirectoryInfo searchFolder = new DirectoryInfo(choicePassRecursive);
                 	
-					OnSearchDo22(searchFolder);
+					this.Invoke((MethodInvoker)delegate { OnSearchDo22(searchFolder); });
 				}
 			}
 		}

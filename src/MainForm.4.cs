@@ -31,8 +31,12 @@ namespace Galrevia
 				{
 					// Pumps messages until the shared worker finishes, so the form stays
 					// responsive while this method blocks. RunWorkerAsync throws
-					// InvalidOperationException if the worker is already busy, and the outer catch
-					// swallows it, so no page is built.
+					// InvalidOperationException if the worker is already busy, so a run that
+					// another handler waits on ends first.
+					while (worker.IsBusy)
+					{
+						Application.DoEvents();
+					}
 					worker.RunWorkerAsync(); //DOT NET WORKER THREAD
 					while (worker.IsBusy)
 					{
@@ -55,29 +59,34 @@ namespace Galrevia
 	            // the HTML tags are written verbatim.
 	            rtf.Text = style.ToString();
 
-					string count = "";
+					string count = "1";
 					try
 					{
-						FileStream fs = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/numeral.xml", FileMode.Open);
-						XmlTextReader r = new XmlTextReader(fs);
-						while (r.Read())
+						using (FileStream fs = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/numeral.xml", FileMode.Open))
 						{
-							if (r.NodeType == XmlNodeType.Text)
+							XmlTextReader r = new XmlTextReader(fs);
+							while (r.Read())
 							{
-								count = r.Value;
+								if (r.NodeType == XmlNodeType.Text)
+								{
+									count = r.Value;
+								}
 							}
+							fs.Close();
 						}
-						fs.Close();
 					}
 					catch (FileNotFoundException exc)
 					{
 						Console.Write(exc);
 					}
+					catch (XmlException exc)
+					{
+						Console.Write(exc);
+					}
 
-					// If numeral.xml is missing, count stays "" and ToDecimal throws
-					// FormatException. The catch list below does not include it, so the exception
-					// leaves this method. A value like "7.9" is cut to 7 for the next number, but
-					// the page name still uses "7.9".
+					// If numeral.xml is missing, holds no text or is not XML, count stays "1". A
+					// value like "7.9" is cut to 7 for the next number, but the page name still
+					// uses "7.9".
 					int intC = (int) Convert.ToDecimal(count, System.Globalization.NumberFormatInfo.InvariantInfo);
 					// The page name comes from the stored counter. When the counter reads "7", the
 					// results go to basic7.html, and "8" is written back after the save.
@@ -162,6 +171,7 @@ namespace Galrevia
 
 	            rtf.AppendText(endpage.ToString());
 					rtf.SaveFile(webpage, RichTextBoxStreamType.PlainText);
+					rtf.Dispose();
 
 					// The counter is bumped only after the page is saved. If SaveFile throws,
 					// numeral.xml keeps the old number and the next search writes over the same
@@ -173,17 +183,18 @@ namespace Galrevia
 					{
 						string targetpathA = countE;
 						// FileMode.Create truncates numeral.xml before writing, so a failure part
-						// way through can leave it empty. The next read then fails in the
-						// ToDecimal step above.
-						FileStream fs = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/numeral.xml", FileMode.Create);
-						XmlTextWriter w = new XmlTextWriter(fs, System.Text.Encoding.UTF8);
-						w.WriteStartDocument();
-						w.WriteStartElement("string");
-						w.WriteString(targetpathA);
-						w.WriteEndElement();
-						w.WriteEndDocument();
-						w.Flush();
-						fs.Close();
+						// way through can leave it empty. The next read then starts again at 1.
+						using (FileStream fs = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/numeral.xml", FileMode.Create))
+						{
+							XmlTextWriter w = new XmlTextWriter(fs, System.Text.Encoding.UTF8);
+							w.WriteStartDocument();
+							w.WriteStartElement("string");
+							w.WriteString(targetpathA);
+							w.WriteEndElement();
+							w.WriteEndDocument();
+							w.Flush();
+							fs.Close();
+						}
 					}
 					catch (FileNotFoundException exc)
 					{
@@ -240,6 +251,10 @@ namespace Galrevia
 			{
 				try
 				{
+					while (worker.IsBusy)
+					{
+						Application.DoEvents();
+					}
 					worker.RunWorkerAsync(); //DOT NET WORKER THREAD
 					while (worker.IsBusy)
 					{
@@ -262,21 +277,27 @@ namespace Galrevia
 	            string endpage = "</center></body></html>";
 	            rtf.Text = style.ToString();
 
-					string count = "";
+					string count = "1";
 					try
 					{
-						FileStream fs = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/numeral.xml", FileMode.Open);
-						XmlTextReader r = new XmlTextReader(fs);
-						while (r.Read())
+						using (FileStream fs = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/numeral.xml", FileMode.Open))
 						{
-							if (r.NodeType == XmlNodeType.Text)
+							XmlTextReader r = new XmlTextReader(fs);
+							while (r.Read())
 							{
-								count = r.Value;
+								if (r.NodeType == XmlNodeType.Text)
+								{
+									count = r.Value;
+								}
 							}
+							fs.Close();
 						}
-						fs.Close();
 					}
 					catch (FileNotFoundException exc)
+					{
+						Console.Write(exc);
+					}
+					catch (XmlException exc)
 					{
 						Console.Write(exc);
 					}
@@ -291,10 +312,8 @@ namespace Galrevia
 	                doc = file.FullName.ToString();
 	                Filename = file.Name.ToString();
 						 // Every file in each searched folder is read fully into memory as text,
-						 // binary files included. The reader from OpenText is never disposed, so
-						 // its handle stays open until finalization. One unreadable file throws,
-						 // and the outer catch ends the whole search with no page written.
-						 string wordcheck = file.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+						 // binary files included. An unreadable file is skipped.
+						 string wordcheck = FileText(file).ToLowerInvariant().ToString();
 	                if (wordcheck.Contains(toolstrip2))
 	                {
 	                    rtf.AppendText(fileuri.ToString() + System.Net.WebUtility.HtmlEncode(doc) + quote.ToString() + System.Net.WebUtility.HtmlEncode(Filename) + closea.ToString());
@@ -310,7 +329,7 @@ namespace Galrevia
 					    {
 					        doc = file.FullName.ToString();
 					        Filename = file.Name.ToString();
-						string wordcheck = file.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+						string wordcheck = FileText(file).ToLowerInvariant().ToString();
 					        if (wordcheck.Contains(toolstrip2))
 					        {
 					            rtf.AppendText(fileuri.ToString() + System.Net.WebUtility.HtmlEncode(doc) + quote.ToString() + System.Net.WebUtility.HtmlEncode(Filename) + closea.ToString());
@@ -325,7 +344,7 @@ namespace Galrevia
 							    {
 							        doc = file.FullName.ToString();
 							        Filename = file.Name.ToString();
-							        string wordcheck = file.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+							        string wordcheck = FileText(file).ToLowerInvariant().ToString();
 							        if (wordcheck.Contains(toolstrip2))
 							        {
 							            rtf.AppendText(fileuri.ToString() + System.Net.WebUtility.HtmlEncode(doc) + quote.ToString() + System.Net.WebUtility.HtmlEncode(Filename) + closea.ToString());
@@ -340,7 +359,7 @@ namespace Galrevia
 					                    {
 					                        doc = file.FullName.ToString();
 					                        Filename = file.Name.ToString();
-						string wordcheck = file.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+						string wordcheck = FileText(file).ToLowerInvariant().ToString();
 					                        if (wordcheck.Contains(toolstrip2))
 					                        {
 					                            rtf.AppendText(fileuri.ToString() + System.Net.WebUtility.HtmlEncode(doc) + quote.ToString() + System.Net.WebUtility.HtmlEncode(Filename) + closea.ToString());
@@ -356,6 +375,7 @@ namespace Galrevia
 
 	            rtf.AppendText(endpage.ToString());
 					rtf.SaveFile(webpage, RichTextBoxStreamType.PlainText);
+					rtf.Dispose();
 
 					int count2 = intC + 1;
 					string countE = Convert.ToString(count2, System.Globalization.NumberFormatInfo.InvariantInfo);						
@@ -363,15 +383,17 @@ namespace Galrevia
 					try
 					{
 						string targetpathA = countE;
-						FileStream fs = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/numeral.xml", FileMode.Create);
-						XmlTextWriter w = new XmlTextWriter(fs, System.Text.Encoding.UTF8);
-						w.WriteStartDocument();
-						w.WriteStartElement("string");
-						w.WriteString(targetpathA);
-						w.WriteEndElement();
-						w.WriteEndDocument();
-						w.Flush();
-						fs.Close();
+						using (FileStream fs = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/numeral.xml", FileMode.Create))
+						{
+							XmlTextWriter w = new XmlTextWriter(fs, System.Text.Encoding.UTF8);
+							w.WriteStartDocument();
+							w.WriteStartElement("string");
+							w.WriteString(targetpathA);
+							w.WriteEndElement();
+							w.WriteEndDocument();
+							w.Flush();
+							fs.Close();
+						}
 					}
 					catch (FileNotFoundException exc)
 					{
@@ -510,9 +532,8 @@ namespace Galrevia
 			else if (!worker.CancellationPending)
 			{
 				DirectoryInfo info = new DirectoryInfo(choicePassKeyword);
-				// OnSearchDo44 runs on the background thread. Anything it does to form controls
-				// must stay safe to call from there.
-				OnSearchDo44(info);
+				// OnSearchDo44 uses the form's controls, so it runs on the UI thread.
+				this.Invoke((MethodInvoker)delegate { OnSearchDo44(info); });
 			}
 
 		}

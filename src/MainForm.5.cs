@@ -33,7 +33,7 @@ namespace Galrevia
 			string filespec = "";
 			int counter = 0;
 			int nextcounter = 0;
-			string numeral = "";
+			string numeral = "1";
 			string nextnumeral = "";
 			RichTextBox rtb= new RichTextBox();
 			string contents = "";
@@ -46,7 +46,10 @@ namespace Galrevia
 				{
 					// The background worker is started and the UI thread keeps pumping messages
 					// until it finishes, so its work is complete before the search begins and the
-					// form stays responsive meanwhile.
+					// form stays responsive meanwhile. A run that another handler waits on ends
+					// first.
+					while (worker.IsBusy)
+						Application.DoEvents();
 					worker.RunWorkerAsync();
 					while (worker.IsBusy)
 						Application.DoEvents();
@@ -81,7 +84,7 @@ namespace Galrevia
 					}
 					// The counter text is parsed as a decimal with invariant culture and then
 					// cast, which drops any fraction. For example, "12.7" gives 12. If the read
-					// above failed, numeral is still empty when it reaches this parse.
+					// above failed, numeral is still "1", the count the start sets.
 					counter = (int)System.Convert.ToDecimal(numeral.ToString(),myinfo);
 					// The file name uses the counter text exactly as stored, not the parsed
 					// number. For example, a stored "007" names the page basic007.html, while the
@@ -89,7 +92,7 @@ namespace Galrevia
 					filespec = "C:/Program Files (x86)/PRIBETOR-Voyager/HTML/basic" + numeral + ".html";
 					// The results page starts with the folder as DirectoryInfo prints it, followed
 					// by a blank line.
-					rtb.AppendText(foldername.ToString() + info.ToString() + brtag.ToString());
+					rtb.AppendText(foldername.ToString() + HtmlText(info.ToString()) + brtag.ToString());
 					foreach(FileInfo file0 in info.GetFiles())
 					{
 						thepath = file0.FullName.ToString();
@@ -97,10 +100,10 @@ namespace Galrevia
 						// Both the file text and the terms are lowercased with the invariant
 						// culture, so the match ignores case. Every file is read in full as text,
 						// whatever its type.
-						contents = file0.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+						contents = FileText(file0).ToLowerInvariant().ToString();
 						if(contents.Contains(fullword1) && contents.Contains(fullword2) && contents.Contains(fullword3))
 						{
-							rtb.AppendText(hreftag.ToString() + thepath.ToString() + hreftag2.ToString() + filename.ToString() + closetag.ToString());
+							rtb.AppendText(hreftag.ToString() + HtmlText(thepath.ToString()) + hreftag2.ToString() + HtmlText(filename.ToString()) + closetag.ToString());
 							rtb.AppendText(brtag.ToString());
 						}
 					}
@@ -117,10 +120,10 @@ namespace Galrevia
 							{
 								thepath = file1.FullName.ToString();
 								filename = file1.Name.ToString();
-								contents = file1.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+								contents = FileText(file1).ToLowerInvariant().ToString();
 								if(contents.Contains(fullword1) && contents.Contains(fullword2) && contents.Contains(fullword3))
 								{
-									rtb.AppendText(hreftag.ToString() + thepath.ToString() + hreftag2.ToString() + filename.ToString() + closetag.ToString());
+									rtb.AppendText(hreftag.ToString() + HtmlText(thepath.ToString()) + hreftag2.ToString() + HtmlText(filename.ToString()) + closetag.ToString());
 									rtb.AppendText(brtag.ToString());
 								}
 							}
@@ -132,10 +135,10 @@ namespace Galrevia
 									{
 										thepath = file2.FullName.ToString();
 										filename = file2.Name.ToString();
-										contents = file2.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+										contents = FileText(file2).ToLowerInvariant().ToString();
 										if(contents.Contains(fullword1) && contents.Contains(fullword2) && contents.Contains(fullword3))
 										{
-											rtb.AppendText(hreftag.ToString() + thepath.ToString() + hreftag2.ToString() + filename.ToString() + closetag.ToString());
+											rtb.AppendText(hreftag.ToString() + HtmlText(thepath.ToString()) + hreftag2.ToString() + HtmlText(filename.ToString()) + closetag.ToString());
 											rtb.AppendText(brtag.ToString());
 										}
 									}
@@ -147,10 +150,10 @@ namespace Galrevia
 											{
 												thepath = file3.FullName.ToString();
 												filename = file3.Name.ToString();
-												contents = file3.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+												contents = FileText(file3).ToLowerInvariant().ToString();
 												if(contents.Contains(fullword1) && contents.Contains(fullword2) && contents.Contains(fullword3))
 												{
-													rtb.AppendText(hreftag.ToString() + thepath.ToString() + hreftag2.ToString() + filename.ToString() + closetag.ToString());
+													rtb.AppendText(hreftag.ToString() + HtmlText(thepath.ToString()) + hreftag2.ToString() + HtmlText(filename.ToString()) + closetag.ToString());
 													rtb.AppendText(brtag.ToString());
 												}
 											}
@@ -166,6 +169,7 @@ namespace Galrevia
 					// Saving as plain text writes the accumulated markup verbatim, so the file is
 					// the HTML page itself and not RTF.
 					rtb.SaveFile(filespec, RichTextBoxStreamType.PlainText);
+					rtb.Dispose();
 					// The counter advances only after the page has been saved. If the save throws,
 					// the stored number is left as it was and the next search reuses it. The
 					// checked addition throws instead of wrapping when the counter is already
@@ -243,6 +247,8 @@ namespace Galrevia
 			{
 				try
 				{
+					while (worker.IsBusy)
+						Application.DoEvents();
 					worker.RunWorkerAsync();
 					while (worker.IsBusy)
 						Application.DoEvents();
@@ -273,15 +279,15 @@ namespace Galrevia
 					// names the page.
 					counter = (int)System.Convert.ToDecimal(numeral.ToString(),myinfo);
 					filespec = "C:/Program Files (x86)/PRIBETOR-Voyager/HTML/basic" + numeral + ".html";
-					rtb.AppendText(foldername.ToString() + info.ToString() + brtag.ToString());
+					rtb.AppendText(foldername.ToString() + HtmlText(info.ToString()) + brtag.ToString());
 					foreach(FileInfo file0 in info.GetFiles())
 					{
 						thepath = file0.FullName.ToString();
 						filename = file0.Name.ToString();
-						contents = file0.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+						contents = FileText(file0).ToLowerInvariant().ToString();
 						if(contents.Contains(fullword1) && contents.Contains(fullword2))
 						{
-							rtb.AppendText(hreftag.ToString() + thepath.ToString() + hreftag2.ToString() + filename.ToString() + closetag.ToString());
+							rtb.AppendText(hreftag.ToString() + HtmlText(thepath.ToString()) + hreftag2.ToString() + HtmlText(filename.ToString()) + closetag.ToString());
 							rtb.AppendText(brtag.ToString());
 						}
 					}
@@ -293,10 +299,10 @@ namespace Galrevia
 							{
 								thepath = file1.FullName.ToString();
 								filename = file1.Name.ToString();
-								contents = file1.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+								contents = FileText(file1).ToLowerInvariant().ToString();
 								if(contents.Contains(fullword1) && contents.Contains(fullword2))
 								{
-									rtb.AppendText(hreftag.ToString() + thepath.ToString() + hreftag2.ToString() + filename.ToString() + closetag.ToString());
+									rtb.AppendText(hreftag.ToString() + HtmlText(thepath.ToString()) + hreftag2.ToString() + HtmlText(filename.ToString()) + closetag.ToString());
 									rtb.AppendText(brtag.ToString());
 								}
 							}
@@ -308,10 +314,10 @@ namespace Galrevia
 									{
 										thepath = file2.FullName.ToString();
 										filename = file2.Name.ToString();
-										contents = file2.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+										contents = FileText(file2).ToLowerInvariant().ToString();
 										if(contents.Contains(fullword1) && contents.Contains(fullword2))
 										{
-											rtb.AppendText(hreftag.ToString() + thepath.ToString() + hreftag2.ToString() + filename.ToString() + closetag.ToString());
+											rtb.AppendText(hreftag.ToString() + HtmlText(thepath.ToString()) + hreftag2.ToString() + HtmlText(filename.ToString()) + closetag.ToString());
 											rtb.AppendText(brtag.ToString());
 										}
 									}
@@ -323,10 +329,10 @@ namespace Galrevia
 											{
 												thepath = file3.FullName.ToString();
 												filename = file3.Name.ToString();
-												contents = file3.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+												contents = FileText(file3).ToLowerInvariant().ToString();
 												if(contents.Contains(fullword1) && contents.Contains(fullword2))
 												{
-													rtb.AppendText(hreftag.ToString() + thepath.ToString() + hreftag2.ToString() + filename.ToString() + closetag.ToString());
+													rtb.AppendText(hreftag.ToString() + HtmlText(thepath.ToString()) + hreftag2.ToString() + HtmlText(filename.ToString()) + closetag.ToString());
 													rtb.AppendText(brtag.ToString());
 												}
 											}
@@ -338,6 +344,7 @@ namespace Galrevia
 					}
 					rtb.AppendText(closesite.ToString());
 					rtb.SaveFile(filespec, RichTextBoxStreamType.PlainText);
+					rtb.Dispose();
 					// The counter advances only after the page is written. Overflow at
 					// int.MaxValue throws instead of wrapping.
 					nextcounter = checked(counter + 1);
@@ -407,6 +414,8 @@ namespace Galrevia
 			{
 				try
 				{
+					while (worker.IsBusy)
+						Application.DoEvents();
 					worker.RunWorkerAsync();
 					while (worker.IsBusy)
 						Application.DoEvents();
@@ -434,15 +443,15 @@ namespace Galrevia
 					// counter text unchanged.
 					counter = (int)System.Convert.ToDecimal(numeral.ToString(),myinfo);
 					filespec = "C:/Program Files (x86)/PRIBETOR-Voyager/HTML/basic" + numeral + ".html";
-					rtb.AppendText(foldername.ToString() + info.ToString() + brtag.ToString());
+					rtb.AppendText(foldername.ToString() + HtmlText(info.ToString()) + brtag.ToString());
 					foreach(FileInfo file0 in info.GetFiles())
 					{
 						thepath = file0.FullName.ToString();
 						filename = file0.Name.ToString();
-						contents = file0.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+						contents = FileText(file0).ToLowerInvariant().ToString();
 						if(contents.Contains(fullword1))
 						{
-							rtb.AppendText(hreftag.ToString() + thepath.ToString() + hreftag2.ToString() + filename.ToString() + closetag.ToString());
+							rtb.AppendText(hreftag.ToString() + HtmlText(thepath.ToString()) + hreftag2.ToString() + HtmlText(filename.ToString()) + closetag.ToString());
 							rtb.AppendText(brtag.ToString());
 						}
 					}
@@ -454,10 +463,10 @@ namespace Galrevia
 							{
 								thepath = file1.FullName.ToString();
 								filename = file1.Name.ToString();
-								contents = file1.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+								contents = FileText(file1).ToLowerInvariant().ToString();
 								if(contents.Contains(fullword1))
 								{
-									rtb.AppendText(hreftag.ToString() + thepath.ToString() + hreftag2.ToString() + filename.ToString() + closetag.ToString());
+									rtb.AppendText(hreftag.ToString() + HtmlText(thepath.ToString()) + hreftag2.ToString() + HtmlText(filename.ToString()) + closetag.ToString());
 									rtb.AppendText(brtag.ToString());
 								}
 							}
@@ -469,10 +478,10 @@ namespace Galrevia
 									{
 										thepath = file2.FullName.ToString();
 										filename = file2.Name.ToString();
-										contents = file2.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+										contents = FileText(file2).ToLowerInvariant().ToString();
 										if(contents.Contains(fullword1))
 										{
-											rtb.AppendText(hreftag.ToString() + thepath.ToString() + hreftag2.ToString() + filename.ToString() + closetag.ToString());
+											rtb.AppendText(hreftag.ToString() + HtmlText(thepath.ToString()) + hreftag2.ToString() + HtmlText(filename.ToString()) + closetag.ToString());
 											rtb.AppendText(brtag.ToString());
 										}
 									}
@@ -484,10 +493,10 @@ namespace Galrevia
 											{
 												thepath = file3.FullName.ToString();
 												filename = file3.Name.ToString();
-												contents = file3.OpenText().ReadToEnd().ToLowerInvariant().ToString();
+												contents = FileText(file3).ToLowerInvariant().ToString();
 												if(contents.Contains(fullword1))
 												{
-													rtb.AppendText(hreftag.ToString() + thepath.ToString() + hreftag2.ToString() + filename.ToString() + closetag.ToString());
+													rtb.AppendText(hreftag.ToString() + HtmlText(thepath.ToString()) + hreftag2.ToString() + HtmlText(filename.ToString()) + closetag.ToString());
 													rtb.AppendText(brtag.ToString());
 												}
 											}
@@ -499,6 +508,7 @@ namespace Galrevia
 					}
 					rtb.AppendText(closesite.ToString());
 					rtb.SaveFile(filespec, RichTextBoxStreamType.PlainText);
+					rtb.Dispose();
 					// The counter advances only after the page is saved, so a failed save leaves
 					// the number to be reused.
 					nextcounter = checked(counter + 1);

@@ -189,7 +189,9 @@ namespace Galrevia
 		{
 		String strDir1 = "/";
 		String nameValue2 = field2.Text.ToString();
-		String nameValue1 = field1.Text.ToString();
+		// The nickname names the bookmark's file, so a character that a file name cannot hold,
+		// such as the slash of a title like "Sales 1/2", is written as "_".
+		String nameValue1 = FileNameText(field1.Text.ToString());
 		String nameValue3 = field3.Text.ToString();
 		String newflink = "";
 
@@ -726,10 +728,13 @@ namespace Galrevia
 			 // The .xml extension is stripped so the nickname shows as the link text. Example:
 			 // News.xml shows as News.
 			 ewwww2 = ewwww2.Replace(".xml" ,"");
+			 // A file that holds no path, or is not XML, links to no address.
+			 empty = "";
 			 
 			   try 
 			   {
-   				 FileStream fs = new FileStream(ewwwww, FileMode.Open);
+   				 using (FileStream fs = new FileStream(ewwwww, FileMode.Open))
+   				 {
 				 XmlTextReader r = new XmlTextReader(fs);
 				 // With no resolver, reading a bookmark file never fetches external DTDs or
 				 // entities.
@@ -746,7 +751,12 @@ namespace Galrevia
 				 }
 				 fs.Close();
 				 }
+				 }
 		   catch (FileNotFoundException exceptionA)
+		   {
+		   System.Console.Write(exceptionA);
+		   }
+		   catch (XmlException exceptionA)
 		   {
 		   System.Console.Write(exceptionA);
 		   }
@@ -775,10 +785,12 @@ namespace Galrevia
 					 ewwwww = file.FullName.ToString();					 
 					 ewwww2 = file.Name.ToString();		
 					 ewwww2 = ewwww2.Replace(".xml" ,"");
+					 empty = "";
 					  
 					   try 
 					   {
-   					   FileStream fs5 = new FileStream(ewwwww, FileMode.Open);
+   					   using (FileStream fs5 = new FileStream(ewwwww, FileMode.Open))
+   					   {
 					   XmlTextReader rd5 = new XmlTextReader(fs5);
 					   rd5.XmlResolver = null;
   
@@ -790,8 +802,13 @@ namespace Galrevia
 					    }
 					   }
 					    fs5.Close();
+					   }
 					   }					   
 					   catch (FileNotFoundException exceptionA)
+					   {
+					   System.Console.Write(exceptionA);
+					   }  		
+					   catch (XmlException exceptionA)
 					   {
 					   System.Console.Write(exceptionA);
 					   }  		
@@ -934,9 +951,8 @@ namespace Galrevia
         else if (!worker.CancellationPending) 
 		{  
 		DirectoryInfo directoryField = new DirectoryInfo(choicePassFilename);     
-		// The search runs on the worker thread. Anything it touches on the form must be marshalled
-		// back to the UI thread.
-		OnSearchDo55(directoryField);	
+		// The search touches the form, so it is handed to the UI thread.
+		this.Invoke((MethodInvoker)delegate { OnSearchDo55(directoryField); });	
 		}       
 		} 
 

@@ -35,8 +35,13 @@ namespace Galrevia
 				try
 				{
 					
-					// The helper worker runs to completion first. DoEvents keeps the form
-					// responsive while this method waits for it.
+					// The helper worker runs to completion first, after any run that another
+					// handler waits on. DoEvents keeps the form responsive while this method
+					// waits for it.
+					while(worker.IsBusy)
+					{
+						Application.DoEvents();
+					}
 					worker.RunWorkerAsync();
 					while(worker.IsBusy)
 					{
@@ -72,7 +77,7 @@ namespace Galrevia
 				
 				 IFormatProvider format = System.Globalization.NumberFormatInfo.InvariantInfo;   
 				    
-		         string NumeralString = "";
+		         string NumeralString = "1";
 		         
 				 try
 				 {
@@ -100,8 +105,7 @@ namespace Galrevia
 				 
 				 
 				 // The counter text must be numeric in invariant format. If numeral.xml is
-				 // missing, NumeralString stays empty and the conversion throws a FormatException,
-				 // which none of the catch clauses below list.
+				 // missing, NumeralString stays "1".
 				 int numeralint = (int)Convert.ToDecimal(NumeralString, format);
 			 
 			
@@ -266,6 +270,7 @@ namespace Galrevia
 				// Plain-text mode writes the markup characters as they are, without RTF
 				// formatting, so the file is valid HTML.
 				rtb.SaveFile(pathString, RichTextBoxStreamType.PlainText);
+				rtb.Dispose();
 				
 				
 				// The counter is advanced only after the page is saved. If the save throws, the
@@ -435,7 +440,7 @@ namespace Galrevia
 				
 				DirectoryInfo folder = new DirectoryInfo(choicePassContent);
 											
-				OnSearchDo66(folder);
+				this.Invoke((MethodInvoker)delegate { OnSearchDo66(folder); });
 				
 			
 			}//End if
@@ -458,6 +463,10 @@ namespace Galrevia
 				try
 				{
 					
+					while(worker.IsBusy)
+					{
+						Application.DoEvents();
+					}
 					worker.RunWorkerAsync();
 					while(worker.IsBusy)
 					{
@@ -494,7 +503,7 @@ namespace Galrevia
 				
 				 IFormatProvider format = System.Globalization.NumberFormatInfo.InvariantInfo;   
 				    
-		         string NumeralString = "";
+		         string NumeralString = "1";
 		         
 				 try
 				 {
@@ -533,7 +542,7 @@ namespace Galrevia
 				      filename = file.Name.ToString();
 				      // Every file is read fully as text, whatever its type, so large or binary
 				      // files are loaded whole into memory before the match.
-				      string file22 = file.OpenText().ReadToEnd().ToLower(CultureInfo.InvariantCulture).ToString();
+				      string file22 = FileText(file).ToLower(CultureInfo.InvariantCulture).ToString();
 					   int year = file.CreationTime.Year;
 				       IFormatProvider culture1 = System.Globalization.NumberFormatInfo.InvariantInfo;
 				       int year1 = (int)Convert.ToDecimal(datestring, culture1);
@@ -559,7 +568,7 @@ namespace Galrevia
 				    	
 					          val = file.FullName.ToString();
 					          filename = file.Name.ToString();
-					          string file11 = file.OpenText().ReadToEnd().ToLower(CultureInfo.InvariantCulture).ToString();
+					          string file11 = FileText(file).ToLower(CultureInfo.InvariantCulture).ToString();
 					          int year = file.CreationTime.Year;
 				          IFormatProvider culture1 = System.Globalization.NumberFormatInfo.InvariantInfo;
 				          int year1 = (int)Convert.ToDecimal(datestring, culture1);
@@ -584,7 +593,7 @@ namespace Galrevia
 				    	
 					         val = files.FullName.ToString();
 					         filename = files.Name.ToString();
-					         string file2 = files.OpenText().ReadToEnd().ToLower(CultureInfo.InvariantCulture).ToString();
+					         string file2 = FileText(files).ToLower(CultureInfo.InvariantCulture).ToString();
 					         int year = files.CreationTime.Year;
 				         IFormatProvider culture1 = System.Globalization.NumberFormatInfo.InvariantInfo;
 				        int year1 = (int)Convert.ToDecimal(datestring, culture1);
@@ -611,7 +620,7 @@ namespace Galrevia
 				    	
 					         val = filess.FullName.ToString();
 					         filename = filess.Name.ToString();
-					         string file3 = filess.OpenText().ReadToEnd().ToLower(CultureInfo.InvariantCulture).ToString();
+					         string file3 = FileText(filess).ToLower(CultureInfo.InvariantCulture).ToString();
 					         int year = filess.CreationTime.Year;
 					      IFormatProvider culture1 = System.Globalization.NumberFormatInfo.InvariantInfo;
 				        int year1 = (int)Convert.ToDecimal(datestring, culture1);
@@ -665,6 +674,7 @@ namespace Galrevia
 				 
 				rtb.AppendText(gh2.ToString());
 				rtb.SaveFile(pathString, RichTextBoxStreamType.PlainText);
+				rtb.Dispose();
 				
 				
 				int integ = (int)numeralint + 1;

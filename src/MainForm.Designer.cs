@@ -541,7 +541,8 @@ namespace Galrevia
             try 
             {
 	        	string filename3 = "C:/Program Files (x86)/PRIBETOR-Voyager/XML/togtable.xml";
-	            FileStream fs = new FileStream(filename3,FileMode.Open);
+	            using (FileStream fs = new FileStream(filename3,FileMode.Open))
+	            {
 	            XmlTextReader reader = new XmlTextReader(fs);
 	            reader.XmlResolver = null;
 	            while (reader.Read())
@@ -552,8 +553,10 @@ namespace Galrevia
 			    		}
 				     }
 	            fs.Close();
+	            }
             }
 			catch (FileNotFoundException E){Console.Write(E);}
+			catch (XmlException E){Console.Write(E);}
             
         	if (ShowBlocksText=="1")
         	{
@@ -579,45 +582,45 @@ namespace Galrevia
     	
             RegistryKey jk1 = Registry.LocalMachine.OpenSubKey(@"Software\Classes\.html\OpenWithProgids", true);
 
-            jk1.SetValue("PRIBETOR-Voyager", "");
+            jk1?.SetValue("PRIBETOR-Voyager", "");
 
-            jk1.Close();
+            jk1?.Close();
 
 
             RegistryKey jk2 = Registry.LocalMachine.OpenSubKey(@"Software\Classes\.html\OpenWithProgids", false);
 
-            jk2.GetValue("PRIBETOR-Voyager");
+            jk2?.GetValue("PRIBETOR-Voyager");
 
-            jk2.Close();
+            jk2?.Close();
 
 
             RegistryKey jk3 = Registry.LocalMachine.OpenSubKey(@"Software\Classes\Applications\PRIBETOR-Voyager.exe\shell\open\command", true);
 
-            jk3.SetValue("(Default)", "\"C:\\Program Files (x86)\\PRIBETOR-Voyager\\PRIBETOR-Voyager.exe\"");
+            jk3?.SetValue("", "\"C:\\Program Files (x86)\\PRIBETOR-Voyager\\PRIBETOR-Voyager.exe\"");
 
-            jk3.Close();
+            jk3?.Close();
 
 
             RegistryKey jk4 = Registry.LocalMachine.OpenSubKey(@"Software\Classes\Applications\PRIBETOR-Voyager.exe\shell\open\command", false);
 
-            jk4.GetValue("(Default)");
+            jk4?.GetValue("");
 
-            jk4.Close();
+            jk4?.Close();
             
             
             
             RegistryKey jk5 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths\PRIBETOR-Voyager.exe", true);
 
-            jk5.SetValue("(Default)", "\"C:\\Program Files (x86)\\PRIBETOR-Voyager\\PRIBETOR-Voyager.exe\"");
+            jk5?.SetValue("", "\"C:\\Program Files (x86)\\PRIBETOR-Voyager\\PRIBETOR-Voyager.exe\"");
 
-            jk5.Close();
+            jk5?.Close();
 
 
             RegistryKey jk6 = Registry.LocalMachine.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\App Paths\PRIBETOR-Voyager.exe", false);
 
-            jk6.GetValue("(Default)");
+            jk6?.GetValue("");
 
-            jk6.Close();
+            jk6?.Close();
            	}
             catch (System.NullReferenceException E){Console.Write(E);}
             catch (System.UnauthorizedAccessException E){Console.Write(E);}
@@ -629,6 +632,7 @@ namespace Galrevia
 			catch (System.Runtime.InteropServices.ExternalException E){Console.Write(E);}
 			catch (System.InvalidOperationException E){Console.Write(E);}
 			catch (System.Security.Principal.IdentityNotMappedException E){Console.Write(E);}
+			catch (System.Security.SecurityException E){Console.Write(E);}
 
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -676,6 +680,7 @@ namespace Galrevia
 
             }
             catch (FileNotFoundException E){Console.Write(E);}
+            catch (UnauthorizedAccessException E){Console.Write(E);}
 
         	
             //delete whole HTML subdirectory

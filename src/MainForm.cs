@@ -245,48 +245,60 @@ namespace Galrevia
 			webBrowser1.NewWindow += cdWindow;
 			try
 			{
-				// The stream is closed only on success. Any exception other than
-				// FileNotFoundException propagates out of the constructor.
-				FileStream input = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/home.xml", FileMode.Open);
-				XmlTextReader reader = new XmlTextReader(input);
-				// Setting XmlResolver to null stops the reader from fetching external entities or
-				// DTDs while it reads the file.
-				reader.XmlResolver = null;
-				// If the file has several text nodes, the last one wins. A file without text
-				// leaves homebase empty, and new Uri then throws UriFormatException, which is
-				// caught below.
-				while (reader.Read())
+				// The stream is closed however the read ends. A missing file or one that is not
+				// XML, such as an empty file, leaves homebase as it was.
+				using (FileStream input = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/home.xml", FileMode.Open))
 				{
-					if (reader.NodeType == XmlNodeType.Text)
+					XmlTextReader reader = new XmlTextReader(input);
+					// Setting XmlResolver to null stops the reader from fetching external entities
+					// or DTDs while it reads the file.
+					reader.XmlResolver = null;
+					// If the file has several text nodes, the last one wins. A file without text
+					// leaves homebase empty, and new Uri then throws UriFormatException, which is
+					// caught below.
+					while (reader.Read())
 					{
-						homebase = reader.Value;
+						if (reader.NodeType == XmlNodeType.Text)
+						{
+							homebase = reader.Value;
+						}
 					}
+					input.Close();
 				}
-				input.Close();
 			}
 			catch (FileNotFoundException exception)
 			{
 				FileNotFoundException error = exception;
 				Console.Write(error);
 			}
+			catch (XmlException exception)
+			{
+				Console.Write(exception);
+			}
 			try
 			{
-				FileStream input = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/home2s.xml", FileMode.Open);
-				XmlTextReader reader = new XmlTextReader(input);
-				reader.XmlResolver = null;
-				while (reader.Read())
+				using (FileStream input = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/home2s.xml", FileMode.Open))
 				{
-					if (reader.NodeType == XmlNodeType.Text)
+					XmlTextReader reader = new XmlTextReader(input);
+					reader.XmlResolver = null;
+					while (reader.Read())
 					{
-						homebase2s = reader.Value;
+						if (reader.NodeType == XmlNodeType.Text)
+						{
+							homebase2s = reader.Value;
+						}
 					}
+					input.Close();
 				}
-				input.Close();
 			}
 			catch (FileNotFoundException exception2)
 			{
 				FileNotFoundException error = exception2;
 				Console.Write(error);
+			}
+			catch (XmlException exception2)
+			{
+				Console.Write(exception2);
 			}
 			try
 			{
@@ -502,8 +514,8 @@ namespace Galrevia
 		}
 
 		/// <summary>
-		/// This runs on a background thread and touches toolStrip1 and blinker directly. It is
-		/// called only through the RunWorkerAsync-then-DoEvents pattern above.
+		/// This runs on a background thread; toolStrip1 and blinker are changed on the UI thread,
+		/// which spins DoEvents meanwhile in the RunWorkerAsync-then-DoEvents pattern above.
 		/// </summary>
 		private void worker_DoWork(object sender, DoWorkEventArgs e)
 		{
@@ -513,8 +525,24 @@ namespace Galrevia
 				return;
 			}
 			Bitmap blankgif = new Bitmap("C:/Program Files (x86)/PRIBETOR-Voyager/Images/ready.gif");
-			blinker.Image = blankgif;
-			toolStrip1.Items.Add(blinker);
+			MethodInvoker show = delegate
+			{
+				if (blinker.Image != null)
+				{
+					blinker.Image.Dispose();
+				}
+				blinker.Image = blankgif;
+				toolStrip1.Items.Add(blinker);
+			};
+			// Before the form has a window there is no UI thread to hand the change to.
+			if (toolStrip1.InvokeRequired)
+			{
+				toolStrip1.Invoke(show);
+			}
+			else
+			{
+				show();
+			}
 		}
 
 		private void OnEditSelectAllDoc(object sender, EventArgs e)
@@ -528,6 +556,7 @@ namespace Galrevia
 				txtView.Text = siteview;
 				txtView.SelectAll();
 				txtView.Copy();
+				txtView.Dispose();
 			}
 		}
 
@@ -574,14 +603,14 @@ namespace Galrevia
 
 		/// <summary>
 		/// Runs on every mouse-down in the marked page once OnMark has attached it. Each click
-		/// overwrites "&lt;title&gt;2.xml" with the offset of that click.
+		/// overwrites "&lt;title&gt;2.xml" with the spot of that click in the page's window.
 		/// </summary>
 		private void press_MouseClick(object sender, HtmlElementEventArgs e)
 		{
 			titleName = webBrowser1.DocumentTitle.ToString();
 			try
 			{
-				Point here = e.OffsetMousePosition;
+				Point here = e.ClientMousePosition;
 				IFormatProvider provider = NumberFormatInfo.InvariantInfo;
 				// The point is formatted as "{X=120,Y=340}" and the three Replace calls strip it
 				// down to "120 340", the space-separated form that OnSet splits. If that format
@@ -702,15 +731,49 @@ namespace Galrevia
 			// ".." in the file name before the test, so a page title that climbs out of the folder
 			// is rejected.
 			string baseDir = Path.GetFullPath("C:/Program Files (x86)/PRIBETOR-Voyager/XML2/");
-			string full = Path.GetFullPath(Path.Combine(baseDir, fileName));
-			// Page titles become file names here, so a title holding path characters could point
-			// outside XML2. The call then throws UnauthorizedAccessException, which OnMark,
-			// press_MouseClick and OnSet each catch and write to the console.
+			// Page titles become file names here: characters a file name cannot hold, such as a
+			// slash or a colon, are written as "_", so a title like "Sales 1/2" marks
+			// "Sales 1_2". Should the path still leave XML2, the call throws
+			// UnauthorizedAccessException, which OnMark, press_MouseClick and OnSet each catch and
+			// write to the console.
+			string full = Path.GetFullPath(Path.Combine(baseDir, FileNameText(fileName)));
 			if (!full.StartsWith(baseDir, StringComparison.OrdinalIgnoreCase))
 			{
 				throw new UnauthorizedAccessException(fileName);
 			}
 			return full;
+		}
+
+		/// <summary>
+		/// The whole text of a file for the content searches, read and closed. A file that cannot
+		/// be read, such as a locked file or a link to a file that is gone, gives no text, so the
+		/// search goes on without it.
+		/// </summary>
+		private static string FileText(FileInfo file)
+		{
+			try
+			{
+				return File.ReadAllText(file.FullName);
+			}
+			catch (IOException error)
+			{
+				Console.Write(error);
+			}
+			catch (UnauthorizedAccessException error)
+			{
+				Console.Write(error);
+			}
+			return "";
+		}
+
+		/// <summary>A page title or nickname as a file name: each character that a file name cannot hold becomes "_".</summary>
+		private static string FileNameText(string name)
+		{
+			foreach (char invalid in Path.GetInvalidFileNameChars())
+			{
+				name = name.Replace(invalid, '_');
+			}
+			return name;
 		}
 
 		/// <summary>

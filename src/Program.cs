@@ -28,7 +28,10 @@ namespace Galrevia
 					string home = args[1].ToString();
 					// FileMode.Create replaces any existing home.xml, so only the latest start
 					// page is kept. If this write fails, the IOException or
-					// UnauthorizedAccessException is caught below and the main window never opens.
+					// UnauthorizedAccessException is written to the console and the main window
+					// opens on the home page it had.
+					try
+					{
 					FileStream fs = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/home.xml", FileMode.Create);
 					XmlTextWriter w = new XmlTextWriter(fs, Encoding.UTF8);
 					w.WriteStartDocument();
@@ -42,6 +45,13 @@ namespace Galrevia
 					// the stream before the stream is closed.
 					w.Flush();
 					fs.Close();
+					}
+					catch (System.IO.IOException g) {
+						Console.Write(g);
+					}
+					catch (System.UnauthorizedAccessException k) {
+						Console.Write(k);
+					}
 					
 					Application.EnableVisualStyles();
 					// This must run before any form is created, which is why it follows the file
@@ -90,6 +100,8 @@ namespace Galrevia
 				try
 				{
 					string home = args[0].ToString();
+					try
+					{
 					FileStream fs = new FileStream("C:/Program Files (x86)/PRIBETOR-Voyager/XML/home.xml", FileMode.Create);
 					XmlTextWriter w = new XmlTextWriter(fs, Encoding.UTF8);
 					w.WriteStartDocument();
@@ -99,6 +111,13 @@ namespace Galrevia
 					w.WriteEndDocument();
 					w.Flush();
 					fs.Close();
+					}
+					catch (System.IO.IOException g) {
+						Console.Write(g);
+					}
+					catch (System.UnauthorizedAccessException k) {
+						Console.Write(k);
+					}
 					
 					Application.EnableVisualStyles();
 					Application.SetCompatibleTextRenderingDefault(false);

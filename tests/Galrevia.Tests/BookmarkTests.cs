@@ -69,6 +69,12 @@ namespace Galrevia.Tests
 				Assert.Contains("file:///news.html", File.ReadAllText(browser.PathOf("Bookmarks/Work/News.xml")));
 				Assert.Contains("file:///sport.html", File.ReadAllText(browser.PathOf("Bookmarks/Sport.xml")));
 				Assert.False(File.Exists(browser.PathOf("Bookmarks/Work/Sport.xml")));
+
+				// The nickname offered is the page title; a slash in it is saved as "_".
+				browser.Open(browser.Page("half.html", "<html><head><title>Sales 1/2</title></head><body>Half year</body></html>"));
+				browser.Answer(AddCaption, popup => popup.Close());
+				browser.Click("AddBookmark_Click");
+				Assert.Contains("/half.html", File.ReadAllText(browser.PathOf("Bookmarks/Sales 1_2.xml")));
 			}
 		}
 

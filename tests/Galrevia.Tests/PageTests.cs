@@ -55,6 +55,12 @@ namespace Galrevia.Tests
 				browser.Click("goButton_Click");
 				Assert.Equal(new Uri(browser.PathOf("b.html")).AbsoluteUri, browser.Loaded());
 
+				// An address without a scheme goes to the browser as typed.
+				browser.Open(a);
+				browser.AddressBar.Text = "b.html";
+				browser.Click("toolStripTextBox1_KeyDown", new KeyEventArgs(Keys.Return));
+				Assert.True(Browser.WaitFor(() => browser.Loaded() == b));
+
 				browser.Open(a);
 				browser.ClickText("To B");
 				Browser.WaitFor(() => browser.Loaded() == b);
@@ -244,6 +250,12 @@ namespace Galrevia.Tests
 				browser.Click("OnSet");
 				Assert.Equal(0, browser.View.SelectionStart);
 
+				// A title holding a slash names the marks with "_" in its place.
+				browser.Open(browser.Page("half.html", "<html><head><title>Sales 1/2</title></head><body>Half year</body></html>"));
+				browser.Dismiss("Page Marking");
+				browser.Click("OnMark");
+				Assert.Contains("Sales 1/2", File.ReadAllText(browser.PathOf("XML2/Sales 1_21.xml")));
+
 				Func<bool> told = browser.Dismiss("Page Marking");
 				browser.Click("OnHistoryDump");
 				Assert.True(told());
@@ -275,6 +287,17 @@ namespace Galrevia.Tests
 				Assert.Equal(PageA, copied);
 				Assert.True(saved());
 				Assert.Equal(PageA, File.ReadAllText(browser.PathOf("source.txt")).TrimEnd());
+
+				// A page without a title has its source shown too.
+				const string untitled = "<html><body>No title</body></html>";
+				browser.Open(browser.Page("untitled.html", untitled));
+				browser.Answer("PRIBETOR-Voyager Page Source View", source =>
+				{
+					shown = Browser.All<RichTextBox>(source).Single().Text;
+					source.Close();
+				});
+				browser.Click("OnViewSource_Click");
+				Assert.Equal(untitled, shown);
 			}
 		}
 
@@ -342,12 +365,20 @@ namespace Galrevia.Tests
 				browser.Loaded();
 				ToolStrip toolbar = browser.Get<ToolStrip>("toolStrip1");
 				ToolStripLabel ready = browser.Get<ToolStripLabel>("blinker");
+				int addedOn = 0;
+				toolbar.ItemAdded += delegate { addedOn = System.Threading.Thread.CurrentThread.ManagedThreadId; };
 				browser.AddressBar.Text = browser.Page("a.html", PageA);
 				browser.Click("goButton_Click");
 				Assert.Contains(ready, toolbar.Items.Cast<ToolStripItem>());
+				Assert.Equal(System.Threading.Thread.CurrentThread.ManagedThreadId, addedOn);
 				browser.Loaded();
 				Assert.DoesNotContain(ready, toolbar.Items.Cast<ToolStripItem>());
 				Assert.Equal("Done", browser.Status);
+
+				// A title change while another handler waits on the worker still sets the title.
+				browser.Get<System.ComponentModel.BackgroundWorker>("worker").RunWorkerAsync();
+				browser.Click("webBrowser1_DocumentTitleChanged");
+				Assert.EndsWith("Page A", browser.Form.Text);
 			}
 		}
 	}

@@ -32,6 +32,9 @@ namespace Galrevia.Tests
 				Directory.CreateDirectory(Path.GetDirectoryName(path));
 				File.WriteAllText(path, file[1]);
 			}
+			// A link to a file that is gone: a file the searches cannot read, and skip.
+			System.Diagnostics.Process.Start("ln", "-s gone.txt '" + Path.Combine(docs, "sub1/link.txt") + "'").WaitForExit();
+			System.Diagnostics.Process.Start("ln", "-s gone.txt '" + Path.Combine(docs, "link.txt") + "'").WaitForExit();
 			return docs;
 		}
 
@@ -42,7 +45,7 @@ namespace Galrevia.Tests
 		/// </summary>
 		static string[] Search(Browser browser, string choice, string searchWorker, string folder)
 		{
-			string number = browser.Setting("XML/numeral.xml");
+			string number = File.Exists(browser.PathOf("XML/numeral.xml")) ? browser.Setting("XML/numeral.xml") : "1";
 			typeof(MainForm).GetField(choice, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(browser.Form, folder);
 			foreach (string name in new[] { "worker", searchWorker })
 			{
@@ -78,7 +81,13 @@ namespace Galrevia.Tests
 			{
 				browser.Loaded();
 				browser.SearchBar.Text = "report";
-				Assert.Equal(new[] { "report.txt", "report2.txt", "report3.txt" }, Search(browser, "choicePassRecursive", "worker33", Tree(browser)));
+				string docs = Tree(browser);
+				Assert.Equal(new[] { "report.txt", "report2.txt", "report3.txt" }, Search(browser, "choicePassRecursive", "worker33", docs));
+				// Without the counter file the count starts again at 1.
+				File.Delete(browser.PathOf("XML/numeral.xml"));
+				browser.Click("contentB_Click");
+				browser.SearchBar.Text = "sales";
+				Assert.Equal(new[] { "notes.md", "plan.txt", "report.txt", "report3.txt" }, Search(browser, "choicePassRecursive", "worker33", docs));
 			}
 		}
 
@@ -89,6 +98,7 @@ namespace Galrevia.Tests
 			{
 				browser.Loaded();
 				browser.SearchBar.Text = "Annual sales";
+				File.Delete(browser.PathOf("XML/numeral.xml"));
 				Assert.Equal(new[] { "plan.txt", "report.txt" }, Search(browser, "choicePassKeyword", "worker44", Tree(browser)));
 			}
 		}

@@ -22,5 +22,14 @@ namespace Galrevia.Tests
 				Assert.False(browser.Get<WebBrowser>("webBrowser1").ScriptErrorsSuppressed);
 			}
 		}
+
+		[Fact]
+		public void StartWithAnEmptyHomeFileOpensTheWindow()
+		{
+			using (Browser browser = new Browser(b => File.WriteAllText(b.PathOf("XML/home.xml"), "")))
+			{
+				Assert.True(browser.Form.Visible);
+			}
+		}
 	}
 }
