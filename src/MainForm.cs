@@ -266,14 +266,13 @@ namespace Galrevia
 					input.Close();
 				}
 			}
-			catch (FileNotFoundException exception)
+			catch (FileNotFoundException error)
 			{
-				FileNotFoundException error = exception;
 				Console.Write(error);
 			}
-			catch (XmlException exception)
+			catch (XmlException error)
 			{
-				Console.Write(exception);
+				Console.Write(error);
 			}
 			try
 			{
@@ -291,14 +290,13 @@ namespace Galrevia
 					input.Close();
 				}
 			}
-			catch (FileNotFoundException exception2)
+			catch (FileNotFoundException error)
 			{
-				FileNotFoundException error = exception2;
 				Console.Write(error);
 			}
-			catch (XmlException exception2)
+			catch (XmlException error)
 			{
-				Console.Write(exception2);
+				Console.Write(error);
 			}
 			try
 			{
@@ -325,57 +323,47 @@ namespace Galrevia
 					webBrowser1.Document.Focus();
 				}
 			}
-			catch (FileNotFoundException exception3)
+			catch (FileNotFoundException error)
 			{
-				FileNotFoundException error = exception3;
 				Console.Write(error);
 			}
-			catch (NullReferenceException exception4)
+			catch (NullReferenceException error)
 			{
-				NullReferenceException error = exception4;
 				Console.Write(error);
 			}
 			catch (UriFormatException)
 			{
 			}
-			catch (NotSupportedException exception5)
+			catch (NotSupportedException error)
 			{
-				NotSupportedException error = exception5;
 				Console.Write(error);
 			}
-			catch (ProtocolViolationException exception6)
+			catch (ProtocolViolationException error)
 			{
-				ProtocolViolationException error = exception6;
 				Console.Write(error);
 			}
-			catch (MarshalDirectiveException exception7)
+			catch (MarshalDirectiveException error)
 			{
-				MarshalDirectiveException error = exception7;
 				Console.Write(error);
 			}
-			catch (IOException exception8)
+			catch (IOException error)
 			{
-				IOException error = exception8;
 				Console.Write(error);
 			}
-			catch (HttpListenerException exception9)
+			catch (HttpListenerException error)
 			{
-				HttpListenerException error = exception9;
 				Console.Write(error);
 			}
-			catch (ExternalException exception10)
+			catch (ExternalException error)
 			{
-				ExternalException error = exception10;
 				Console.Write(error);
 			}
-			catch (InvalidOperationException exception11)
+			catch (InvalidOperationException error)
 			{
-				InvalidOperationException error = exception11;
 				Console.Write(error);
 			}
-			catch (UnauthorizedAccessException exception12)
+			catch (UnauthorizedAccessException error)
 			{
-				UnauthorizedAccessException error = exception12;
 				Console.Write(error);
 			}
 		}
@@ -401,9 +389,8 @@ namespace Galrevia
 				writer.Flush();
 				output.Close();
 			}
-			catch (FileNotFoundException exception)
+			catch (FileNotFoundException error)
 			{
-				FileNotFoundException error = exception;
 				Console.Write(error);
 			}
 			Application.Exit();
@@ -429,9 +416,8 @@ namespace Galrevia
 				writer.Flush();
 				output.Close();
 			}
-			catch (FileNotFoundException exception)
+			catch (FileNotFoundException error)
 			{
-				FileNotFoundException error = exception;
 				Console.Write(error);
 			}
 		}
@@ -451,57 +437,47 @@ namespace Galrevia
 				}
 				toolStrip1.Items.Remove(blinker);
 			}
-			catch (FileNotFoundException exception)
+			catch (FileNotFoundException error)
 			{
-				FileNotFoundException error = exception;
 				Console.Write(error);
 			}
-			catch (NullReferenceException exception2)
+			catch (NullReferenceException error)
 			{
-				NullReferenceException error = exception2;
 				Console.Write(error);
 			}
 			catch (UriFormatException)
 			{
 			}
-			catch (NotSupportedException exception3)
+			catch (NotSupportedException error)
 			{
-				NotSupportedException error = exception3;
 				Console.Write(error);
 			}
-			catch (ProtocolViolationException exception4)
+			catch (ProtocolViolationException error)
 			{
-				ProtocolViolationException error = exception4;
 				Console.Write(error);
 			}
-			catch (MarshalDirectiveException exception5)
+			catch (MarshalDirectiveException error)
 			{
-				MarshalDirectiveException error = exception5;
 				Console.Write(error);
 			}
-			catch (IOException exception6)
+			catch (IOException error)
 			{
-				IOException error = exception6;
 				Console.Write(error);
 			}
-			catch (HttpListenerException exception7)
+			catch (HttpListenerException error)
 			{
-				HttpListenerException error = exception7;
 				Console.Write(error);
 			}
-			catch (ExternalException exception8)
+			catch (ExternalException error)
 			{
-				ExternalException error = exception8;
 				Console.Write(error);
 			}
-			catch (InvalidOperationException exception9)
+			catch (InvalidOperationException error)
 			{
-				InvalidOperationException error = exception9;
 				Console.Write(error);
 			}
-			catch (UnauthorizedAccessException exception10)
+			catch (UnauthorizedAccessException error)
 			{
-				UnauthorizedAccessException error = exception10;
 				Console.Write(error);
 			}
 		}
@@ -587,15 +563,13 @@ namespace Galrevia
 					writer.Flush();
 					output.Close();
 				}
-				catch (FileNotFoundException exception)
+				catch (FileNotFoundException error)
 				{
-					FileNotFoundException error = exception;
 					Console.Write(error);
 				}
 			}
-			catch (UnauthorizedAccessException exception2)
+			catch (UnauthorizedAccessException error)
 			{
-				UnauthorizedAccessException error = exception2;
 				Console.Write(error);
 			}
 			MessageBox.Show(MarkerText, MarkerCap, MessageBoxButtons.OK, MessageBoxIcon.Asterisk, MessageBoxDefaultButton.Button1);
@@ -632,15 +606,13 @@ namespace Galrevia
 					writer.Flush();
 					output.Close();
 				}
-				catch (FileNotFoundException exception)
+				catch (FileNotFoundException error)
 				{
-					FileNotFoundException error = exception;
 					Console.Write(error);
 				}
 			}
-			catch (UnauthorizedAccessException exception2)
+			catch (UnauthorizedAccessException error)
 			{
-				UnauthorizedAccessException error = exception2;
 				Console.Write(error);
 			}
 		}
@@ -670,9 +642,8 @@ namespace Galrevia
 					}
 					input.Close();
 				}
-				catch (FileNotFoundException exception)
+				catch (FileNotFoundException error)
 				{
-					FileNotFoundException error = exception;
 					Console.Write(error);
 				}
 				try
@@ -689,9 +660,8 @@ namespace Galrevia
 					}
 					input.Close();
 				}
-				catch (FileNotFoundException exception2)
+				catch (FileNotFoundException error)
 				{
-					FileNotFoundException error = exception2;
 					Console.Write(error);
 				}
 				Console.Write(box1);
@@ -712,14 +682,12 @@ namespace Galrevia
 				webBrowser1.Document.Window.ScrollTo(wentThere);
 				webBrowser1.Document.Focus();
 			}
-			catch (UnauthorizedAccessException exception3)
+			catch (UnauthorizedAccessException error)
 			{
-				UnauthorizedAccessException error = exception3;
 				Console.Write(error);
 			}
-			catch (IndexOutOfRangeException exception4)
+			catch (IndexOutOfRangeException error)
 			{
-				IndexOutOfRangeException error = exception4;
 				Console.Write(error);
 			}
 		}
@@ -808,9 +776,8 @@ namespace Galrevia
 				writer.Flush();
 				output.Close();
 			}
-			catch (FileNotFoundException exception)
+			catch (FileNotFoundException error)
 			{
-				FileNotFoundException error = exception;
 				Console.Write(error);
 			}
 		}
@@ -836,9 +803,8 @@ namespace Galrevia
 				writer.Flush();
 				output.Close();
 			}
-			catch (FileNotFoundException exception)
+			catch (FileNotFoundException error)
 			{
-				FileNotFoundException error = exception;
 				Console.Write(error);
 			}
 		}
@@ -863,9 +829,8 @@ namespace Galrevia
 				}
 				input.Close();
 			}
-			catch (FileNotFoundException exception)
+			catch (FileNotFoundException error)
 			{
-				FileNotFoundException error = exception;
 				Console.Write(error);
 			}
 			try
@@ -878,57 +843,47 @@ namespace Galrevia
 				webBrowser1.Navigate(new Uri(homebase2s.ToString()));
 				webBrowser1.Document.Focus();
 			}
-			catch (FileNotFoundException exception2)
+			catch (FileNotFoundException error)
 			{
-				FileNotFoundException error = exception2;
 				Console.Write(error);
 			}
-			catch (NullReferenceException exception3)
+			catch (NullReferenceException error)
 			{
-				NullReferenceException error = exception3;
 				Console.Write(error);
 			}
 			catch (UriFormatException)
 			{
 			}
-			catch (NotSupportedException exception4)
+			catch (NotSupportedException error)
 			{
-				NotSupportedException error = exception4;
 				Console.Write(error);
 			}
-			catch (ProtocolViolationException exception5)
+			catch (ProtocolViolationException error)
 			{
-				ProtocolViolationException error = exception5;
 				Console.Write(error);
 			}
-			catch (MarshalDirectiveException exception6)
+			catch (MarshalDirectiveException error)
 			{
-				MarshalDirectiveException error = exception6;
 				Console.Write(error);
 			}
-			catch (IOException exception7)
+			catch (IOException error)
 			{
-				IOException error = exception7;
 				Console.Write(error);
 			}
-			catch (HttpListenerException exception8)
+			catch (HttpListenerException error)
 			{
-				HttpListenerException error = exception8;
 				Console.Write(error);
 			}
-			catch (ExternalException exception9)
+			catch (ExternalException error)
 			{
-				ExternalException error = exception9;
 				Console.Write(error);
 			}
-			catch (InvalidOperationException exception10)
+			catch (InvalidOperationException error)
 			{
-				InvalidOperationException error = exception10;
 				Console.Write(error);
 			}
-			catch (UnauthorizedAccessException exception11)
+			catch (UnauthorizedAccessException error)
 			{
-				UnauthorizedAccessException error = exception11;
 				Console.Write(error);
 			}
 		}
@@ -952,9 +907,8 @@ namespace Galrevia
 				}
 				input.Close();
 			}
-			catch (FileNotFoundException exception)
+			catch (FileNotFoundException error)
 			{
-				FileNotFoundException error = exception;
 				Console.Write(error);
 			}
 			try
@@ -967,57 +921,47 @@ namespace Galrevia
 				webBrowser1.Navigate(new Uri(homebase2s.ToString()));
 				webBrowser1.Document.Focus();
 			}
-			catch (FileNotFoundException exception2)
+			catch (FileNotFoundException error)
 			{
-				FileNotFoundException error = exception2;
 				Console.Write(error);
 			}
-			catch (NullReferenceException exception3)
+			catch (NullReferenceException error)
 			{
-				NullReferenceException error = exception3;
 				Console.Write(error);
 			}
 			catch (UriFormatException)
 			{
 			}
-			catch (NotSupportedException exception4)
+			catch (NotSupportedException error)
 			{
-				NotSupportedException error = exception4;
 				Console.Write(error);
 			}
-			catch (ProtocolViolationException exception5)
+			catch (ProtocolViolationException error)
 			{
-				ProtocolViolationException error = exception5;
 				Console.Write(error);
 			}
-			catch (MarshalDirectiveException exception6)
+			catch (MarshalDirectiveException error)
 			{
-				MarshalDirectiveException error = exception6;
 				Console.Write(error);
 			}
-			catch (IOException exception7)
+			catch (IOException error)
 			{
-				IOException error = exception7;
 				Console.Write(error);
 			}
-			catch (HttpListenerException exception8)
+			catch (HttpListenerException error)
 			{
-				HttpListenerException error = exception8;
 				Console.Write(error);
 			}
-			catch (ExternalException exception9)
+			catch (ExternalException error)
 			{
-				ExternalException error = exception9;
 				Console.Write(error);
 			}
-			catch (InvalidOperationException exception10)
+			catch (InvalidOperationException error)
 			{
-				InvalidOperationException error = exception10;
 				Console.Write(error);
 			}
-			catch (UnauthorizedAccessException exception11)
+			catch (UnauthorizedAccessException error)
 			{
-				UnauthorizedAccessException error = exception11;
 				Console.Write(error);
 			}
 		}
