@@ -875,7 +875,7 @@ namespace Galrevia
 
 /////////////////////////////////////////////////////////////
 
-		private void worker55_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+		private void filenameCreationWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
 		// An exception thrown in DoWork arrives here as e.Error and is reported with a message box
 		// on the UI thread.
@@ -910,14 +910,14 @@ namespace Galrevia
 		if (openPass.ShowDialog() == DialogResult.OK)  
 		{
 		
-		// worker55_DoWork reads choicePassFilename on a background thread. It has to be set before
+		// filenameCreationWorker_DoWork reads choicePassFilename on a background thread. It has to be set before
 		// RunWorkerAsync is called.
 		choicePassFilename = openPass.SelectedPath;
 		DirectoryInfo directoryField = new DirectoryInfo(openPass.SelectedPath);
 
 	          // RunWorkerAsync throws InvalidOperationException while a worker is busy. Each wait
 	          // loop lets one worker finish before the next starts, so worker always runs before
-	          // worker55.
+	          // filenameCreationWorker.
 	          worker.RunWorkerAsync();
               while(worker.IsBusy)
               {
@@ -925,8 +925,8 @@ namespace Galrevia
               toolStripStatusLabel1.Text = statusbrowsefolderText;
               }
 
-	          worker55.RunWorkerAsync();
-              while(worker55.IsBusy)
+	          filenameCreationWorker.RunWorkerAsync();
+              while(filenameCreationWorker.IsBusy)
               {
 		      Application.DoEvents();
               }			
@@ -940,9 +940,9 @@ namespace Galrevia
 			   }
 		}    
 
-        private void worker55_DoWork(object sender, DoWorkEventArgs e)
+        private void filenameCreationWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-        // The cancellation flag read here is worker's, not worker55's.
+        // The cancellation flag read here is worker's, not filenameCreationWorker's.
         if (worker.CancellationPending) 
 		{
         e.Cancel = true;
@@ -952,7 +952,7 @@ namespace Galrevia
 		{  
 		DirectoryInfo directoryField = new DirectoryInfo(choicePassFilename);     
 		// The search touches the form, so it is handed to the UI thread.
-		this.Invoke((MethodInvoker)delegate { OnSearchDo55(directoryField); });	
+		this.Invoke((MethodInvoker)delegate { OnSearchDoFilenameCreation(directoryField); });	
 		}       
 		} 
 

@@ -90,7 +90,7 @@ namespace Galrevia
 			this.mnuSearchFilenameTag = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuSearchContentTag = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuFolderSearching = new System.Windows.Forms.ToolStripMenuItem();
-            this.mnuFolderSearching22 = new System.Windows.Forms.ToolStripMenuItem();
+            this.mnuRecursiveSearching = new System.Windows.Forms.ToolStripMenuItem();
             this.mnuKeywordSearch = new System.Windows.Forms.ToolStripMenuItem();
             this.mnufindMsg = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
@@ -123,7 +123,7 @@ namespace Galrevia
             this.filenameB = new System.Windows.Forms.ToolStripButton();
             this.contentB = new System.Windows.Forms.ToolStripButton();
             this.folderButton = new System.Windows.Forms.ToolStripButton();
-            this.folderButton22 = new System.Windows.Forms.ToolStripButton();
+            this.recursiveButton = new System.Windows.Forms.ToolStripButton();
             this.keywordButton = new System.Windows.Forms.ToolStripButton();
 
             this.toolStrip2 = new System.Windows.Forms.ToolStrip();
@@ -165,30 +165,30 @@ namespace Galrevia
 			    catch (System.InvalidOperationException E){Console.Write(E);}
 			    catch (System.UnauthorizedAccessException E){Console.Write(E);}
 
-			this.worker22 = new BackgroundWorker();
-			this.worker22.WorkerSupportsCancellation = true;
-			this.worker22.DoWork += new System.ComponentModel.DoWorkEventHandler(this.worker22_DoWork);
-			this.worker22.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.worker22_RunWorkerCompleted);			
+			this.folderWorker = new BackgroundWorker();
+			this.folderWorker.WorkerSupportsCancellation = true;
+			this.folderWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.folderWorker_DoWork);
+			this.folderWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.folderWorker_RunWorkerCompleted);			
 
-			this.worker33 = new BackgroundWorker();
-			this.worker33.WorkerSupportsCancellation = true;
-			this.worker33.DoWork += new System.ComponentModel.DoWorkEventHandler(this.worker33_DoWork);
-			this.worker33.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.worker33_RunWorkerCompleted);			
+			this.recursiveWorker = new BackgroundWorker();
+			this.recursiveWorker.WorkerSupportsCancellation = true;
+			this.recursiveWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.recursiveWorker_DoWork);
+			this.recursiveWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.recursiveWorker_RunWorkerCompleted);			
 			
-			this.worker44 = new BackgroundWorker();
-			this.worker44.WorkerSupportsCancellation = true;
-			this.worker44.DoWork += new System.ComponentModel.DoWorkEventHandler(this.worker44_DoWork);
-			this.worker44.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.worker44_RunWorkerCompleted);			
+			this.keywordWorker = new BackgroundWorker();
+			this.keywordWorker.WorkerSupportsCancellation = true;
+			this.keywordWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.keywordWorker_DoWork);
+			this.keywordWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.keywordWorker_RunWorkerCompleted);			
 
-			this.worker55 = new BackgroundWorker();
-			this.worker55.WorkerSupportsCancellation = true;
-			this.worker55.DoWork += new System.ComponentModel.DoWorkEventHandler(this.worker55_DoWork);
-			this.worker55.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.worker55_RunWorkerCompleted);			
+			this.filenameCreationWorker = new BackgroundWorker();
+			this.filenameCreationWorker.WorkerSupportsCancellation = true;
+			this.filenameCreationWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.filenameCreationWorker_DoWork);
+			this.filenameCreationWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.filenameCreationWorker_RunWorkerCompleted);			
 
-			this.worker66 = new BackgroundWorker();
-			this.worker66.WorkerSupportsCancellation = true;
-			this.worker66.DoWork += new System.ComponentModel.DoWorkEventHandler(this.worker66_DoWork);
-			this.worker66.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.worker66_RunWorkerCompleted);			
+			this.contentCreationWorker = new BackgroundWorker();
+			this.contentCreationWorker.WorkerSupportsCancellation = true;
+			this.contentCreationWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.contentCreationWorker_DoWork);
+			this.contentCreationWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.contentCreationWorker_RunWorkerCompleted);			
 			
 			var File1 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/jvphome.jpg");
 			var File2 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/back.gif");
@@ -317,7 +317,7 @@ namespace Galrevia
 			mnuGo.Click += new System.EventHandler(this.goButton_Click);
 			mnuGo.ShortcutKeys = ((System.Windows.Forms.Keys)(System.Windows.Forms.Keys.G | System.Windows.Forms.Keys.Control));
 
-            mnuSearchToolStripMenu.DropDownItems.AddRange(new ToolStripItem[] {mnuWebSearching, toolStripSeparator3, mnuSearchFilenameTag, mnuSearchContentTag, mnuFolderSearching, mnuFolderSearching22, mnuKeywordSearch, mnufindMsg, toolStripSeparator4, mnuFilenameCreation, mnuContentCreation});
+            mnuSearchToolStripMenu.DropDownItems.AddRange(new ToolStripItem[] {mnuWebSearching, toolStripSeparator3, mnuSearchFilenameTag, mnuSearchContentTag, mnuFolderSearching, mnuRecursiveSearching, mnuKeywordSearch, mnufindMsg, toolStripSeparator4, mnuFilenameCreation, mnuContentCreation});
 			
 			mnuWebSearching.Text = namesearchtwo;
 			mnuWebSearching.Click += new System.EventHandler(this.searchButton_Click);
@@ -337,10 +337,10 @@ namespace Galrevia
 			mnuFolderSearching.ShortcutKeys = ((System.Windows.Forms.Keys)(System.Windows.Forms.Keys.F5));
 			mnuFolderSearching.Image = File10;
 			
-			mnuFolderSearching22.Text = namesearchfive22;
-			mnuFolderSearching22.Click += new System.EventHandler(this.folderButton22_Click);
-			mnuFolderSearching22.ShortcutKeys = ((System.Windows.Forms.Keys)(System.Windows.Forms.Keys.F9));
-			mnuFolderSearching22.Image = File11;
+			mnuRecursiveSearching.Text = namesearchfiveRecursive;
+			mnuRecursiveSearching.Click += new System.EventHandler(this.recursiveButton_Click);
+			mnuRecursiveSearching.ShortcutKeys = ((System.Windows.Forms.Keys)(System.Windows.Forms.Keys.F9));
+			mnuRecursiveSearching.Image = File11;
 
 			mnuKeywordSearch.Text = namesearchfiveKey;
 			mnuKeywordSearch.Click += new System.EventHandler(this.keyword_Click);
@@ -387,7 +387,7 @@ namespace Galrevia
 			//toolbars
 			
 			//tool1
-			toolStrip1.Items.AddRange(new ToolStripItem[] {backButton, forwardButton, stopButton, refreshButton, findButtonMsg, printButton, homeButton, helpButton, searchBox, searchButton2, toolStripTextBox2, filenameB, contentB, folderButton, folderButton22, keywordButton});
+			toolStrip1.Items.AddRange(new ToolStripItem[] {backButton, forwardButton, stopButton, refreshButton, findButtonMsg, printButton, homeButton, helpButton, searchBox, searchButton2, toolStripTextBox2, filenameB, contentB, folderButton, recursiveButton, keywordButton});
 			
 			backButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
 			backButton.Image = File2;
@@ -501,13 +501,13 @@ namespace Galrevia
 			folderButton.Size = new System.Drawing.Size(18, 18);
 			folderButton.Click += new System.EventHandler(this.folderButton_Click);
 			
-			folderButton22.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			folderButton22.Image = File11;
-			folderButton22.ImageTransparentColor = System.Drawing.Color.Magenta;
-			folderButton22.ToolTipText = tooltipFolder22;
-			folderButton22.Name = "cmdFolderSearch22";
-			folderButton22.Size = new System.Drawing.Size(18, 18);
-			folderButton22.Click += new System.EventHandler(this.folderButton22_Click);
+			recursiveButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+			recursiveButton.Image = File11;
+			recursiveButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+			recursiveButton.ToolTipText = tooltipRecursive;
+			recursiveButton.Name = "cmdFolderSearch22";
+			recursiveButton.Size = new System.Drawing.Size(18, 18);
+			recursiveButton.Click += new System.EventHandler(this.recursiveButton_Click);
 						
 			keywordButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
 			keywordButton.Image = File14;

@@ -15,7 +15,7 @@ namespace Galrevia
 {
 	public partial class MainForm : Form
 	{
-		private void OnSearchDo44(DirectoryInfo info)
+		private void OnSearchDoKeyword(DirectoryInfo info)
 		{
 			string[] searchterms = toolStripTextBox2.Text.ToLowerInvariant().ToString().Split(new char[]{' '});
 			string fullword1 = "";

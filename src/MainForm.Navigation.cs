@@ -117,9 +117,9 @@ namespace Galrevia
 		        pageBox.Name = "boxmap";
 		        pageBox.ScrollBars = RichTextBoxScrollBars.Both;
         
-    				titleLabel22 = new StatusStrip();
+    				pageTitleLabel = new StatusStrip();
         		pageLabel = new ToolStripStatusLabel();
-        		titleLabel22.Items.Add(pageLabel);
+        		pageTitleLabel.Items.Add(pageLabel);
         		pageLabel.Text = newresource.ToString();
         		
         		string label47 = "File/Edit";
@@ -207,7 +207,7 @@ namespace Galrevia
             pageBox.Select(0, 0);
             		
             		sourceForm.Controls.Add(this.pageBox);
-			        sourceForm.Controls.Add(this.titleLabel22);
+			        sourceForm.Controls.Add(this.pageTitleLabel);
 			        
         		sourceForm.ShowDialog();
         		sourceForm.Dispose();

@@ -15,7 +15,7 @@ namespace Galrevia
 {
 	public partial class MainForm : Form
 	{
-		#region On Search Do22
+		#region On Search Do Recursive
 
 		/// <summary>
 		/// Builds one numbered HTML results page for the folder in info and the three subfolder
@@ -23,7 +23,7 @@ namespace Galrevia
 		/// branch runs, chosen by whichever radio button is checked. If neither is checked, nothing
 		/// happens.
 		/// </summary>
-		private void OnSearchDo22(DirectoryInfo info)
+		private void OnSearchDoRecursive(DirectoryInfo info)
 		{
 			if (filenameB.Checked == true)
 			{
@@ -450,12 +450,12 @@ namespace Galrevia
 		#endregion
 
 
-		#region Worker 44
+		#region Keyword Worker
 		/// <summary>
-		/// A worker44 failure is shown only as a generic message, and the exception details are not
+		/// A keywordWorker failure is shown only as a generic message, and the exception details are not
 		/// displayed. A successful run needs no action here.
 		/// </summary>
-		private void worker44_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+		private void keywordWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
 			if (e.Error == null)
 			{
@@ -466,7 +466,7 @@ namespace Galrevia
 			}
 		}
 
-		#endregion Worker 44
+		#endregion Keyword Worker
 
 		#region Keyword Click
 
@@ -493,7 +493,7 @@ namespace Galrevia
 				this.toolStripStatusLabel1.Text = @"" + statusbrowsefolderText;
 				if (choose.ShowDialog() == DialogResult.OK)
 				{
-				    // The chosen path is stored in a field because worker44_DoWork reads it from
+				    // The chosen path is stored in a field because keywordWorker_DoWork reads it from
 				    // the worker thread rather than taking it as an argument.
 				    choicePassKeyword = choose.SelectedPath;
 					DirectoryInfo info = new DirectoryInfo(choose.SelectedPath);
@@ -505,10 +505,10 @@ namespace Galrevia
 						Application.DoEvents();
 						this.toolStripStatusLabel1.Text = @"" + statusbrowsefolderText;
 					}
-					// worker44 starts only after worker has finished. Both handlers check worker's
+					// keywordWorker starts only after worker has finished. Both handlers check worker's
 					// cancellation state, so starting them together would race on it.
-					worker44.RunWorkerAsync(); //DOT NET WORKER THREAD
-					while (worker44.IsBusy)
+					keywordWorker.RunWorkerAsync(); //DOT NET WORKER THREAD
+					while (keywordWorker.IsBusy)
 					{
 						Application.DoEvents();
 					}
@@ -519,11 +519,11 @@ namespace Galrevia
 
 		#endregion Keyword Click
 
-		#region Worker 44 DoWork
+		#region Keyword Worker DoWork
 
-		private void worker44_DoWork(object sender, DoWorkEventArgs e)
+		private void keywordWorker_DoWork(object sender, DoWorkEventArgs e)
 		{
-			// Cancellation is read from worker, not worker44. A cancel requested on worker44
+			// Cancellation is read from worker, not keywordWorker. A cancel requested on keywordWorker
 			// itself is never seen here.
 			if (worker.CancellationPending)
 			{
@@ -532,8 +532,8 @@ namespace Galrevia
 			else if (!worker.CancellationPending)
 			{
 				DirectoryInfo info = new DirectoryInfo(choicePassKeyword);
-				// OnSearchDo44 uses the form's controls, so it runs on the UI thread.
-				this.Invoke((MethodInvoker)delegate { OnSearchDo44(info); });
+				// OnSearchDoKeyword uses the form's controls, so it runs on the UI thread.
+				this.Invoke((MethodInvoker)delegate { OnSearchDoKeyword(info); });
 			}
 
 		}

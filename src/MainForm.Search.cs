@@ -280,7 +280,7 @@ namespace Galrevia
         {
             this.toolStripTextBox2.SelectAll();
         }
-        private void worker22_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void folderWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (e.Error == null)
             {
@@ -306,7 +306,7 @@ namespace Galrevia
 				
 				if(DialogResult.OK == dialog.ShowDialog())
 				{
-					// The chosen path is handed to worker22 through this field, because DoWork is
+					// The chosen path is handed to folderWorker through this field, because DoWork is
 					// given no argument.
 					this.choicePassFolder = dialog.SelectedPath;
 					
@@ -320,12 +320,12 @@ namespace Galrevia
                         this.toolStripStatusLabel1.Text = this.statusbrowsefolderText;
                     }
                     
-		            // worker22 hands OnSearchDo to the UI thread, which reads control state and
+		            // folderWorker hands OnSearchDo to the UI thread, which reads control state and
 		            // calls webBrowser1.Navigate. Any exception that escapes is reported by
-		            // worker22_RunWorkerCompleted as the generic error box.
-		            worker22.RunWorkerAsync();
+		            // folderWorker_RunWorkerCompleted as the generic error box.
+		            folderWorker.RunWorkerAsync();
 		            
-		            while(this.worker22.IsBusy)
+		            while(this.folderWorker.IsBusy)
 					{
 						Application.DoEvents();
 					}
@@ -338,10 +338,10 @@ namespace Galrevia
                 MessageBox.Show(this.searchText, this.searchCap, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 		}
-		private void worker22_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+		private void folderWorker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
 		{
-			// This tests the other worker's CancellationPending, not worker22's, so a cancel
-			// request on worker22 itself is never seen here.
+			// This tests the other worker's CancellationPending, not folderWorker's, so a cancel
+			// request on folderWorker itself is never seen here.
 			if(this.worker.CancellationPending)
 			{
 				e.Cancel = true;
@@ -367,7 +367,7 @@ namespace Galrevia
             {
                 try
                 {
-                    // When this runs from worker22, the UI thread is already spinning DoEvents in
+                    // When this runs from folderWorker, the UI thread is already spinning DoEvents in
                     // folderButton_Click, and this nested wait loops inside it. A run of the worker
                     // that another handler waits on ends first.
                     while (this.worker.IsBusy)
@@ -766,7 +766,7 @@ namespace Galrevia
 
             }
         }
-        private void worker33_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void recursiveWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             if (e.Error == null)
             {
@@ -779,7 +779,7 @@ namespace Galrevia
                 }
 
         }
-        private void folderButton22_Click(object sender, System.EventArgs e)
+        private void recursiveButton_Click(object sender, System.EventArgs e)
 		{
 			String dir = toolStripTextBox2.Text.ToString();
 			
@@ -790,7 +790,7 @@ namespace Galrevia
 
 				if(DialogResult.OK == dialog.ShowDialog())
 				{
-					// This is kept apart from choicePassFolder, so the worker33 path reads its own
+					// This is kept apart from choicePassFolder, so the recursiveWorker path reads its own
 					// folder choice.
 					this.choicePassRecursive = dialog.SelectedPath;
 					
@@ -804,11 +804,11 @@ namespace Galrevia
                         this.toolStripStatusLabel1.Text = this.statusbrowsefolderText;
                     }
 
-		            // worker33 runs OnSearchDo22 with the chosen folder. Its failures surface only
-		            // through worker33_RunWorkerCompleted as the generic error box.
-		            worker33.RunWorkerAsync();
+		            // recursiveWorker runs OnSearchDoRecursive with the chosen folder. Its failures surface only
+		            // through recursiveWorker_RunWorkerCompleted as the generic error box.
+		            recursiveWorker.RunWorkerAsync();
                     
-		            while(this.worker33.IsBusy)
+		            while(this.recursiveWorker.IsBusy)
 					{
 						Application.DoEvents();
 					}
@@ -821,10 +821,10 @@ namespace Galrevia
                 MessageBox.Show(this.searchText, this.searchCap, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 			}
 		}
-		private void worker33_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
+		private void recursiveWorker_DoWork(object sender, System.ComponentModel.DoWorkEventArgs e)
 		{
-			// Like worker22_DoWork, this checks the other worker's cancellation flag, not
-			// worker33's own.
+			// Like folderWorker_DoWork, this checks the other worker's cancellation flag, not
+			// recursiveWorker's own.
 			if(this.worker.CancellationPending)
 			{
 				e.Cancel = true;
@@ -835,7 +835,7 @@ namespace Galrevia
 				{
 					DirectoryInfo searchFolder = new DirectoryInfo(choicePassRecursive);
                 	
-					this.Invoke((MethodInvoker)delegate { OnSearchDo22(searchFolder); });
+					this.Invoke((MethodInvoker)delegate { OnSearchDoRecursive(searchFolder); });
 				}
 			}
 		}

@@ -21,7 +21,7 @@ namespace Galrevia
 		/// file is listed when its name contains the term and it was created in the typed year.
 		/// Writes a numbered HTML page and shows it.
 		/// </summary>
-		private void OnSearchDo55(DirectoryInfo info)
+		private void OnSearchDoFilenameCreation(DirectoryInfo info)
 		{
 			
 			// The box must hold exactly two space-separated words: the search term, then the year.
@@ -341,7 +341,7 @@ namespace Galrevia
 		/// Success needs no action. Any exception that escaped the content search shows the error
 		/// message.
 		/// </summary>
-		void worker66_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+		void contentCreationWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
 			if (e.Error == null)
 			{
@@ -364,8 +364,8 @@ namespace Galrevia
 			if (servernames.Length > 2 || servernames.Length < 2)
 			{
 				
-				MessageBox.Show(Modified22Text,
-						    	Modified22Cap,
+				MessageBox.Show(ModifiedContentText,
+						    	ModifiedContentCap,
 						    	MessageBoxButtons.OK,
 						    	MessageBoxIcon.Asterisk,
 						    	MessageBoxDefaultButton.Button1);
@@ -383,7 +383,7 @@ namespace Galrevia
 		 if (browseerdialog.ShowDialog() == System.Windows.Forms.DialogResult.OK) 
 		    {
 		    	 
-			// Stored so the worker66 handler can rebuild the DirectoryInfo for the chosen folder.
+			// Stored so the contentCreationWorker handler can rebuild the DirectoryInfo for the chosen folder.
 			choicePassContent = browseerdialog.SelectedPath;
 			
 			DirectoryInfo folder = new DirectoryInfo(@browseerdialog.SelectedPath);
@@ -398,11 +398,11 @@ namespace Galrevia
 											toolStripStatusLabel1.Text = statusbrowsefolderText;
 										}
 									
-									// The content search runs through worker66, which reads the
+									// The content search runs through contentCreationWorker, which reads the
 									// folder stored in choicePassContent.
-									worker66.RunWorkerAsync();
+									contentCreationWorker.RunWorkerAsync();
 
-									while(worker66.IsBusy)
+									while(contentCreationWorker.IsBusy)
 									{
 										Application.DoEvents();
 										
@@ -415,8 +415,8 @@ namespace Galrevia
 			}
 			else if (text6 == null && text6.Length == 0)
 			{
-				MessageBox.Show(Modified22Text,
-						    	Modified22Cap,
+				MessageBox.Show(ModifiedContentText,
+						    	ModifiedContentCap,
 						    	MessageBoxButtons.OK,
 						    	MessageBoxIcon.Asterisk,
 						    	MessageBoxDefaultButton.Button1);
@@ -426,10 +426,10 @@ namespace Galrevia
 			
 		}
 		
-		void worker66_DoWork(object sender, DoWorkEventArgs e)
+		void contentCreationWorker_DoWork(object sender, DoWorkEventArgs e)
 		{
 			
-			// This checks the cancel flag on worker, not on worker66.
+			// This checks the cancel flag on worker, not on contentCreationWorker.
 			if (worker.CancellationPending == true)
 			{
 				e.Cancel = true;
@@ -440,7 +440,7 @@ namespace Galrevia
 				
 				DirectoryInfo folder = new DirectoryInfo(choicePassContent);
 											
-				this.Invoke((MethodInvoker)delegate { OnSearchDo66(folder); });
+				this.Invoke((MethodInvoker)delegate { OnSearchDoContentCreation(folder); });
 				
 			
 			}//End if
@@ -451,7 +451,7 @@ namespace Galrevia
 		/// followed by a space, against the term. A file is listed when it also has the typed
 		/// creation year.
 		/// </summary>
-		private void OnSearchDo66(DirectoryInfo info)
+		private void OnSearchDoContentCreation(DirectoryInfo info)
 		{
 			
 			string[] servernames = toolStripTextBox2.Text.ToString().Split(new char[] { ' ' });

@@ -64,7 +64,7 @@ namespace Galrevia
 		private ToolStripMenuItem mnuSearchFilenameTag;
 		private ToolStripMenuItem mnuSearchContentTag;
 		private ToolStripMenuItem mnuFolderSearching;
-		private ToolStripMenuItem mnuFolderSearching22;
+		private ToolStripMenuItem mnuRecursiveSearching;
 		private ToolStripMenuItem mnuKeywordSearch;
 		private ToolStripMenuItem mnufindMsg;
 		private ToolStripMenuItem mnuFilenameCreation;
@@ -99,7 +99,7 @@ namespace Galrevia
 		private ToolStripButton filenameB;
 		private ToolStripButton contentB;
 		private ToolStripButton folderButton;
-		private ToolStripButton folderButton22;
+		private ToolStripButton recursiveButton;
 		private ToolStripButton keywordButton;
 		private BackgroundWorker worker;
 		private ToolStripLabel blinker;
@@ -107,13 +107,13 @@ namespace Galrevia
 		private ToolStripStatusLabel toolStripStatusLabel1;
 		private StatusStrip titleLabel;
 		private ToolStripStatusLabel pixLabel;
-		private StatusStrip titleLabel22;
+		private StatusStrip pageTitleLabel;
 		private ToolStripStatusLabel pageLabel;
-		private BackgroundWorker worker22;
-		private BackgroundWorker worker33;
-		private BackgroundWorker worker44;
-		private BackgroundWorker worker55;
-		private BackgroundWorker worker66;
+		private BackgroundWorker folderWorker;
+		private BackgroundWorker recursiveWorker;
+		private BackgroundWorker keywordWorker;
+		private BackgroundWorker filenameCreationWorker;
+		private BackgroundWorker contentCreationWorker;
 		private string homebase = "";
 		private string homebase2s = "";
 		private string url = "";
@@ -155,7 +155,7 @@ namespace Galrevia
 		private string namesearchthree = "Search by Filename";
 		private string namesearchfour = "Search by Content";
 		private string namesearchfive = "Folder Search Engine";
-		private string namesearchfive22 = "Recursive Search Engine";
+		private string namesearchfiveRecursive = "Recursive Search Engine";
 		private string namesearchfiveKey = "Keyword Search Engine";
 		private string namesearchseven = "Find in this Page (IE)";
 		private string namesearchFilenameCreation = "\"Filename and Year\" Search   [string yyyy]";
@@ -195,7 +195,7 @@ namespace Galrevia
 		private string tooltipFilename = "Search by filename or file extension or part of a filename.";
 		private string tooltipContent = "Search by content keyword or pattern.";
 		private string tooltipFolder = "Folder Search: Finds files in the folder and also lists folders available to open.";
-		private string tooltipFolder22 = "Recursive Search: Finds files in the folder and also finds files recursively.";
+		private string tooltipRecursive = "Recursive Search: Finds files in the folder and also finds files recursively.";
 		private string tooltipKeyword = "Keyword Search: Finds up to 3 Keywords on the same page.";
 		private string tooltipAddress = "This address bar uses file:/// on the desktop and http:// on the web.";
 		private string searchText = "You must type in a search term or phrase.";
@@ -209,8 +209,8 @@ namespace Galrevia
 		private string FourCap = "Maximum Keywords";
 		private string ModifiedText = "You must enter a filename portion and a year.";
 		private string ModifiedCap = "Two Entries Required";
-		private string Modified22Text = "You must enter a single keyword and a year.";
-		private string Modified22Cap = "Two Entries Required";
+		private string ModifiedContentText = "You must enter a single keyword and a year.";
+		private string ModifiedContentCap = "Two Entries Required";
 		private string PropertiesText = "";
 		private string PropertiesCap = "Properties (Offline Files)";
 		private string InternetText = "The file you want properties for is on the internet.\n\nUse your mouse in the document window and \"Right Click.\"\n\nWhen the menu pops up, \"Select Properties\" at the bottom.";

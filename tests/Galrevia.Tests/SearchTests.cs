@@ -67,10 +67,10 @@ namespace Galrevia.Tests
 				browser.Loaded();
 				string docs = Tree(browser);
 				browser.SearchBar.Text = "REPORT";
-				Assert.Equal(new[] { "report.txt", "sub1" }, Search(browser, "choicePassFolder", "worker22", docs));
+				Assert.Equal(new[] { "report.txt", "sub1" }, Search(browser, "choicePassFolder", "folderWorker", docs));
 				browser.Click("contentB_Click");
 				browser.SearchBar.Text = "Sales";
-				Assert.Equal(new[] { "notes.md", "report.txt", "sub1" }, Search(browser, "choicePassFolder", "worker22", docs));
+				Assert.Equal(new[] { "notes.md", "report.txt", "sub1" }, Search(browser, "choicePassFolder", "folderWorker", docs));
 			}
 		}
 
@@ -82,12 +82,12 @@ namespace Galrevia.Tests
 				browser.Loaded();
 				browser.SearchBar.Text = "report";
 				string docs = Tree(browser);
-				Assert.Equal(new[] { "report.txt", "report2.txt", "report3.txt" }, Search(browser, "choicePassRecursive", "worker33", docs));
+				Assert.Equal(new[] { "report.txt", "report2.txt", "report3.txt" }, Search(browser, "choicePassRecursive", "recursiveWorker", docs));
 				// Without the counter file the count starts again at 1.
 				File.Delete(browser.PathOf("XML/numeral.xml"));
 				browser.Click("contentB_Click");
 				browser.SearchBar.Text = "sales";
-				Assert.Equal(new[] { "notes.md", "plan.txt", "report.txt", "report3.txt" }, Search(browser, "choicePassRecursive", "worker33", docs));
+				Assert.Equal(new[] { "notes.md", "plan.txt", "report.txt", "report3.txt" }, Search(browser, "choicePassRecursive", "recursiveWorker", docs));
 			}
 		}
 
@@ -99,7 +99,7 @@ namespace Galrevia.Tests
 				browser.Loaded();
 				browser.SearchBar.Text = "Annual sales";
 				File.Delete(browser.PathOf("XML/numeral.xml"));
-				Assert.Equal(new[] { "plan.txt", "report.txt" }, Search(browser, "choicePassKeyword", "worker44", Tree(browser)));
+				Assert.Equal(new[] { "plan.txt", "report.txt" }, Search(browser, "choicePassKeyword", "keywordWorker", Tree(browser)));
 			}
 		}
 
@@ -112,11 +112,11 @@ namespace Galrevia.Tests
 				string docs = Tree(browser);
 				string year = new FileInfo(Path.Combine(docs, "report.txt")).CreationTime.Year.ToString();
 				browser.SearchBar.Text = "report " + year;
-				Assert.Equal(new[] { "report.txt", "report2.txt", "report3.txt" }, Search(browser, "choicePassFilename", "worker55", docs));
+				Assert.Equal(new[] { "report.txt", "report2.txt", "report3.txt" }, Search(browser, "choicePassFilename", "filenameCreationWorker", docs));
 				browser.SearchBar.Text = "report 1999";
-				Assert.Empty(Search(browser, "choicePassFilename", "worker55", docs));
+				Assert.Empty(Search(browser, "choicePassFilename", "filenameCreationWorker", docs));
 				browser.SearchBar.Text = "sales " + year;
-				Assert.Equal(new[] { "notes.md", "plan.txt", "report.txt", "report3.txt" }, Search(browser, "choicePassContent", "worker66", docs));
+				Assert.Equal(new[] { "notes.md", "plan.txt", "report.txt", "report3.txt" }, Search(browser, "choicePassContent", "contentCreationWorker", docs));
 			}
 		}
 
@@ -129,7 +129,7 @@ namespace Galrevia.Tests
 				foreach (string[] refused in new[]
 				{
 					new[] { "folderButton_Click", "", "Search Term Necessary" },
-					new[] { "folderButton22_Click", "", "Search Term Necessary" },
+					new[] { "recursiveButton_Click", "", "Search Term Necessary" },
 					new[] { "keyword_Click", "", "Search Term Necessary" },
 					new[] { "keyword_Click", "one two three four", "Maximum Keywords" },
 					new[] { "OnFilenameCreation_Click", "report", "Two Entries Required" },
