@@ -701,8 +701,8 @@ namespace Galrevia
 		   //Create Web Page Content
   		   String htmlLineBreak = "<br><br>";
 		   String htmlLineBreaksingle = "<br>";
-           String ewwwww = "";
-           String ewwww2 = "";
+           String bookmarkPath = "";
+           String bookmarkName = "";
 		   String empty = "";							  
 		   String jvpimghref1 = "<a href='";
 		   String jvpimghref2 = "'>";
@@ -723,17 +723,17 @@ namespace Galrevia
 		   FileInfo[] Files1 = directoryField.GetFiles();
 		   foreach (FileInfo file in Files1)
 		   {
-		     ewwwww = file.FullName.ToString();								 
-			 ewwww2 = file.Name.ToString();
+		     bookmarkPath = file.FullName;								 
+			 bookmarkName = file.Name;
 			 // The .xml extension is stripped so the nickname shows as the link text. Example:
 			 // News.xml shows as News.
-			 ewwww2 = ewwww2.Replace(".xml" ,"");
+			 bookmarkName = bookmarkName.Replace(".xml" ,"");
 			 // A file that holds no path, or is not XML, links to no address.
 			 empty = "";
 			 
 			   try 
 			   {
-   				 using (FileStream fs = new FileStream(ewwwww, FileMode.Open))
+   				 using (FileStream fs = new FileStream(bookmarkPath, FileMode.Open))
    				 {
 				 XmlTextReader r = new XmlTextReader(fs);
 				 // With no resolver, reading a bookmark file never fetches external DTDs or
@@ -763,7 +763,7 @@ namespace Galrevia
 
 		   // The stored path becomes the href and the nickname becomes the visible text, both
 		   // HTML-encoded.
-		   webcontent.AppendText(jvpimghref1 + HtmlText(empty) + jvpimghref2 + HtmlText(ewwww2) + imgesrc2);
+		   webcontent.AppendText(jvpimghref1 + HtmlText(empty) + jvpimghref2 + HtmlText(bookmarkName) + imgesrc2);
 		   webcontent.AppendText(htmlLineBreaksingle);	
 		   }
 		
@@ -782,14 +782,14 @@ namespace Galrevia
 					Files1 = dinfile.GetFiles();
 				    foreach (FileInfo file in Files1)
 					{
-					 ewwwww = file.FullName.ToString();					 
-					 ewwww2 = file.Name.ToString();		
-					 ewwww2 = ewwww2.Replace(".xml" ,"");
+					 bookmarkPath = file.FullName;					 
+					 bookmarkName = file.Name;		
+					 bookmarkName = bookmarkName.Replace(".xml" ,"");
 					 empty = "";
 					  
 					   try 
 					   {
-   					   using (FileStream fs5 = new FileStream(ewwwww, FileMode.Open))
+   					   using (FileStream fs5 = new FileStream(bookmarkPath, FileMode.Open))
    					   {
 					   XmlTextReader rd5 = new XmlTextReader(fs5);
 					   rd5.XmlResolver = null;
@@ -813,7 +813,7 @@ namespace Galrevia
 					   System.Console.Write(exceptionA);
 					   }  		
 					   
-                       webcontent.AppendText(jvpimghref1 + HtmlText(empty) + jvpimghref2 + HtmlText(ewwww2) + imgesrc2);
+                       webcontent.AppendText(jvpimghref1 + HtmlText(empty) + jvpimghref2 + HtmlText(bookmarkName) + imgesrc2);
 		               webcontent.AppendText(htmlLineBreaksingle);	
 					}		
 			}

@@ -190,19 +190,19 @@ namespace Galrevia
 			this.contentCreationWorker.DoWork += new System.ComponentModel.DoWorkEventHandler(this.contentCreationWorker_DoWork);
 			this.contentCreationWorker.RunWorkerCompleted += new System.ComponentModel.RunWorkerCompletedEventHandler(this.contentCreationWorker_RunWorkerCompleted);			
 			
-			var File1 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/jvphome.jpg");
-			var File2 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/back.gif");
-			var File3 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/forward.gif");
-			var File5 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/print.gif");
-			var File6 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/homeicon.gif");
-            var File7 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/refresh.gif");
-            var File8 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/stop.png");
-            var File9 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/find.gif");
-            var File10 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/foldersearch.gif");
-            var File11 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/recursivesearch.gif");
-            var File12 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/engine.gif");
-            var File13 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/help.png");
-            var File14 = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/keyword.gif");
+			var jvphomeImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/jvphome.jpg");
+			var backImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/back.gif");
+			var forwardImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/forward.gif");
+			var printImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/print.gif");
+			var homeIconImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/homeicon.gif");
+            var refreshImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/refresh.gif");
+            var stopImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/stop.png");
+            var findImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/find.gif");
+            var folderSearchImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/foldersearch.gif");
+            var recursiveSearchImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/recursivesearch.gif");
+            var engineImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/engine.gif");
+            var helpImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/help.png");
+            var keywordImage = new Bitmap(@"C:/Program Files (x86)/PRIBETOR-Voyager/Images/keyword.gif");
 
 			menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] { fileToolStripMenuItem, mnuEditToolStripMenu, mnuViewToolStripMenu, mnuToolsToolStripMenu, mnuSearchToolStripMenu, mnuBookmarksMenu, mnuAboutToolStripMenu });
 			fileToolStripMenuItem.Text = fileText;
@@ -239,7 +239,7 @@ namespace Galrevia
 			
 			exitToolStripMenuItem.Text = exitText;
 			exitToolStripMenuItem.Click += new System.EventHandler(this.OnFileExit);
-			exitToolStripMenuItem.Image = File1;
+			exitToolStripMenuItem.Image = jvphomeImage;
 			
 			//menu
 			
@@ -251,11 +251,11 @@ namespace Galrevia
 			
 			mnuMarkPage.Text = nameeditmark;
 			mnuMarkPage.Click += new System.EventHandler(this.OnMark);
-			mnuMarkPage.Image = File1;
+			mnuMarkPage.Image = jvphomeImage;
 			
 			mnuSetPage.Text = nameeditset;
 			mnuSetPage.Click += new System.EventHandler(this.OnSet);
-			mnuSetPage.Image = File1;
+			mnuSetPage.Image = jvphomeImage;
 			
 			mnuDeleteHistory.Text = nameeditdeletehistory;
 			mnuDeleteHistory.Click += new System.EventHandler(this.OnHistoryDump);
@@ -322,7 +322,7 @@ namespace Galrevia
 			mnuWebSearching.Text = namesearchtwo;
 			mnuWebSearching.Click += new System.EventHandler(this.searchButton_Click);
 			mnuWebSearching.ShortcutKeys = ((System.Windows.Forms.Keys)(System.Windows.Forms.Keys.W | System.Windows.Forms.Keys.Control));
-			mnuWebSearching.Image = File1;
+			mnuWebSearching.Image = jvphomeImage;
 			
 			mnuSearchFilenameTag.Text = namesearchthree;
 			mnuSearchFilenameTag.Click += new System.EventHandler(this.filenameB_Click);
@@ -335,17 +335,17 @@ namespace Galrevia
             mnuFolderSearching.Text = namesearchfive;
 			mnuFolderSearching.Click += new System.EventHandler(this.folderButton_Click);
 			mnuFolderSearching.ShortcutKeys = ((System.Windows.Forms.Keys)(System.Windows.Forms.Keys.F5));
-			mnuFolderSearching.Image = File10;
+			mnuFolderSearching.Image = folderSearchImage;
 			
 			mnuRecursiveSearching.Text = namesearchfiveRecursive;
 			mnuRecursiveSearching.Click += new System.EventHandler(this.recursiveButton_Click);
 			mnuRecursiveSearching.ShortcutKeys = ((System.Windows.Forms.Keys)(System.Windows.Forms.Keys.F9));
-			mnuRecursiveSearching.Image = File11;
+			mnuRecursiveSearching.Image = recursiveSearchImage;
 
 			mnuKeywordSearch.Text = namesearchfiveKey;
 			mnuKeywordSearch.Click += new System.EventHandler(this.keyword_Click);
 			mnuKeywordSearch.ShortcutKeys = ((System.Windows.Forms.Keys)(System.Windows.Forms.Keys.K|System.Windows.Forms.Keys.Control));
-			mnuKeywordSearch.Image = File14;
+			mnuKeywordSearch.Image = keywordImage;
 
 			
 			mnufindMsg.Text = namesearchseven;
@@ -354,11 +354,11 @@ namespace Galrevia
 
 			mnuFilenameCreation.Text = namesearchFilenameCreation;
 			mnuFilenameCreation.Click+= new EventHandler(this.OnFilenameCreation_Click);
-			mnuFilenameCreation.Image = File1;
+			mnuFilenameCreation.Image = jvphomeImage;
 						
 			mnuContentCreation.Text = namesearchContentCreation;
 			mnuContentCreation.Click+= new EventHandler(this.OnContentCreation_Click);
-			mnuContentCreation.Image = File1;
+			mnuContentCreation.Image = jvphomeImage;
 
 			mnuBookmarksMenu.DropDownItems.AddRange(new ToolStripItem[] {mnuOpenBookmarks, mnuAddBookmark, mnuDeleteBookmark, mnuDeleteFolder, mnuMoveBookmark});
 			
@@ -382,7 +382,7 @@ namespace Galrevia
 			mnuAboutHelp.Text = nameaboutthree;
 			mnuAboutHelp.Click += new System.EventHandler(this.OnHelp);
 			mnuAboutHelp.ShortcutKeys = ((System.Windows.Forms.Keys)(System.Windows.Forms.Keys.F2));
-			mnuAboutHelp.Image = File1;
+			mnuAboutHelp.Image = jvphomeImage;
 			
 			//toolbars
 			
@@ -390,7 +390,7 @@ namespace Galrevia
 			toolStrip1.Items.AddRange(new ToolStripItem[] {backButton, forwardButton, stopButton, refreshButton, findButtonMsg, printButton, homeButton, helpButton, searchBox, searchButton2, toolStripTextBox2, filenameB, contentB, folderButton, recursiveButton, keywordButton});
 			
 			backButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			backButton.Image = File2;
+			backButton.Image = backImage;
 			backButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 			backButton.Name = "cmdBack";
 			backButton.Size = new System.Drawing.Size(16, 16);
@@ -399,7 +399,7 @@ namespace Galrevia
 			backButton.Click += new System.EventHandler(this.backButton_Click);
 
 			forwardButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			forwardButton.Image = File3;
+			forwardButton.Image = forwardImage;
 			forwardButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 			forwardButton.Name = "cmdForward";
 			forwardButton.Size = new System.Drawing.Size(16, 16);
@@ -408,7 +408,7 @@ namespace Galrevia
 			forwardButton.Click += new System.EventHandler(this.forwardButton_Click);
 
 			stopButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			stopButton.Image = File8;
+			stopButton.Image = stopImage;
 			stopButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 			stopButton.ToolTipText = tooltipStop;
 			stopButton.Name = "cmdStop";
@@ -417,7 +417,7 @@ namespace Galrevia
 			stopButton.Click += new System.EventHandler(this.stopButton_Click);
 
 			refreshButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			refreshButton.Image = File7;
+			refreshButton.Image = refreshImage;
 			refreshButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 			refreshButton.Name = "cmdRefresh";
 			refreshButton.Size = new System.Drawing.Size(16, 16);
@@ -425,7 +425,7 @@ namespace Galrevia
 			refreshButton.Click += new System.EventHandler(this.refreshButton_Click);
 			
 			findButtonMsg.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			findButtonMsg.Image = File9;
+			findButtonMsg.Image = findImage;
 			findButtonMsg.ImageTransparentColor = System.Drawing.Color.Magenta;
 			findButtonMsg.ToolTipText = tooltipFind;
 			findButtonMsg.Name = "cmdFind";
@@ -434,7 +434,7 @@ namespace Galrevia
 			findButtonMsg.Click += new System.EventHandler(this.findButtonMsg_Click);
 
 			printButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			printButton.Image = File5;
+			printButton.Image = printImage;
 			printButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 			printButton.Name = "cmdPrint";
 			printButton.Size = new System.Drawing.Size(16, 16);
@@ -442,7 +442,7 @@ namespace Galrevia
 			printButton.Click += new System.EventHandler(this.printButton_Click);
 		
 			homeButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			homeButton.Image = File6;
+			homeButton.Image = homeIconImage;
 			homeButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 			homeButton.Name = "cmdHome";
 			homeButton.Size = new System.Drawing.Size(14, 14);
@@ -450,7 +450,7 @@ namespace Galrevia
 			homeButton.Click += new System.EventHandler(this.homeButton_Click);
 			
 			helpButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			helpButton.Image = File13;
+			helpButton.Image = helpImage;
 			helpButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 			helpButton.Name = "cmdHelp";
 			helpButton.Size = new System.Drawing.Size(16, 16);
@@ -468,7 +468,7 @@ namespace Galrevia
 			
 			searchButton2.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
 			searchButton2.ImageTransparentColor = System.Drawing.Color.Magenta;
-			searchButton2.Image = File12;
+			searchButton2.Image = engineImage;
 			searchButton2.Size = new System.Drawing.Size(16, 16);
 			searchButton2.ToolTipText = tooltipWeb;
 			searchButton2.Name = "cmdWebSearch";
@@ -494,7 +494,7 @@ namespace Galrevia
 			contentB.Click += new System.EventHandler(this.contentB_Click);
 
             folderButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			folderButton.Image = File10;
+			folderButton.Image = folderSearchImage;
 			folderButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 			folderButton.ToolTipText = tooltipFolder;
 			folderButton.Name = "cmdFolderSearch";
@@ -502,7 +502,7 @@ namespace Galrevia
 			folderButton.Click += new System.EventHandler(this.folderButton_Click);
 			
 			recursiveButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			recursiveButton.Image = File11;
+			recursiveButton.Image = recursiveSearchImage;
 			recursiveButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 			recursiveButton.ToolTipText = tooltipRecursive;
 			recursiveButton.Name = "cmdFolderSearch22";
@@ -510,7 +510,7 @@ namespace Galrevia
 			recursiveButton.Click += new System.EventHandler(this.recursiveButton_Click);
 						
 			keywordButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-			keywordButton.Image = File14;
+			keywordButton.Image = keywordImage;
 			keywordButton.ImageTransparentColor = System.Drawing.Color.Magenta;
 			keywordButton.ToolTipText = tooltipKeyword;
 			keywordButton.Name = "cmdKeyword";
@@ -664,9 +664,9 @@ namespace Galrevia
 			try 
           {
 	          	string ff = "1";
-	        	string filename33 = "C:/Program Files (x86)/PRIBETOR-Voyager/XML/numeral.xml";
+	        	string numeralPath = "C:/Program Files (x86)/PRIBETOR-Voyager/XML/numeral.xml";
 	        	
-	            FileStream fs = new FileStream(filename33,FileMode.Create);
+	            FileStream fs = new FileStream(numeralPath,FileMode.Create);
 	            XmlTextWriter writer = new XmlTextWriter(fs, Encoding.UTF8);
 
 	            writer.WriteStartDocument();

@@ -122,11 +122,11 @@ namespace Galrevia
         		pageTitleLabel.Items.Add(pageLabel);
         		pageLabel.Text = newresource.ToString();
         		
-        		string label47 = "File/Edit";
-    	    	string label48 = "Copy";
-    	    	string label49 = "Select All";
-    	    	string label50 = "Save As";
-    	    	string label51 = "Close";
+        		string filemenuText = "File/Edit";
+    	    	string copymenuText = "Copy";
+    	    	string selectmenuText = "Select All";
+    	    	string savemenuText = "Save As";
+    	    	string closemenuText = "Close";
     	    	
         		MainMenu pageMenu = new MainMenu();
 	
@@ -139,23 +139,23 @@ namespace Galrevia
 	            pageMenu.MenuItems.AddRange(new MenuItem[] { filemenu});
 	         
 	           filemenu.Index = 0;
-	            filemenu.Text = label47.ToString();
+	            filemenu.Text = filemenuText;
 	            filemenu.MenuItems.AddRange(new MenuItem[] { copymenu, selectmenu, savemenu, closemenu});
 	            
 	            copymenu.Index = 0;
-	            copymenu.Text = label48.ToString();
+	            copymenu.Text = copymenuText;
 	            selectmenu.Index = 1;
-	            selectmenu.Text = label49.ToString();
+	            selectmenu.Text = selectmenuText;
 	            savemenu.Index = 2;
-	            savemenu.Text = label50.ToString();
+	            savemenu.Text = savemenuText;
 	            closemenu.Index = 3;
-	            closemenu.Text = label51.ToString();
+	            closemenu.Text = closemenuText;
 	            
-	            copymenu.Click += delegate(Object sender44, EventArgs evt44)
+	            copymenu.Click += delegate
 					{pageBox.Copy();};
-				selectmenu.Click += delegate(Object sender44, EventArgs evt44)
+				selectmenu.Click += delegate
 					{pageBox.SelectAll();};
-				savemenu.Click += delegate(Object sender44, EventArgs evt44)
+				savemenu.Click += delegate
 					{
 					SaveFileDialog boxsave = new SaveFileDialog();
                         boxsave.Filter = ("TXT Files|*.txt;|All Files|*.*");
@@ -170,7 +170,7 @@ namespace Galrevia
 						     	}
                         }
 					};
-	            closemenu.Click += delegate(Object sender44, EventArgs evt44)
+	            closemenu.Click += delegate
 					{sourceForm.Close();};
 
             		sourceForm.Menu = pageMenu;
@@ -181,11 +181,11 @@ namespace Galrevia
           MenuItem infoselect = new MenuItem(conselect);
           MenuItem infosave = new MenuItem(consave);
           
-        infocopy.Click += delegate(Object sender11, EventArgs ett)
+        infocopy.Click += delegate
 		  		{pageBox.Copy();};
-         infoselect.Click += delegate(Object sender11, EventArgs ett)
+         infoselect.Click += delegate
 			  	{pageBox.SelectAll();};
-          infosave.Click += delegate(Object sender11, EventArgs ett)
+          infosave.Click += delegate
 		  {
 			  	SaveFileDialog boxsave = new SaveFileDialog();
                         boxsave.Filter = ("TXT Files|*.txt;|All Files|*.*");
@@ -773,10 +773,10 @@ namespace Galrevia
 	        	titleLabel.Items.Add(pixLabel);
 	        	pixLabel.Text = adnames.ToString();
 		    
-			Image dng = new Bitmap(aboutDlg.FileName);
+			Image picture = new Bitmap(aboutDlg.FileName);
 			
-			int dsizex = dng.Width;
-			int dsizey = dng.Height;
+			int dsizex = picture.Width;
+			int dsizey = picture.Height;
 			
 			// Scaled height keeps the aspect ratio at a width of 360: a 720x480 image gives
 			// 480*360/720 = 240. The product is formed before dividing so integer division does
@@ -792,21 +792,21 @@ namespace Galrevia
 				dsizex = 360;
 				dsizey = enlarges;
 			
-			    Image koob = new Bitmap(dng, dsizex, dsizey);
+			    Image resizedPicture = new Bitmap(picture, dsizex, dsizey);
 				// The image reaches the RichTextBox by way of the clipboard, so whatever the user
 				// had copied before is replaced and then cleared here.
-				Clipboard.SetImage(koob);
+				Clipboard.SetImage(resizedPicture);
     			textBox1.SelectionStart = 0;
     			textBox1.Paste();
 			    Clipboard.Clear();
-			    koob.Dispose();
+			    resizedPicture.Dispose();
 			}
 			else if (!(dsizex > 360))
 			{
-				dsizex = dng.Width;
-				dsizey = dng.Height;
+				dsizex = picture.Width;
+				dsizey = picture.Height;
 				
-			Clipboard.SetImage(dng);
+			Clipboard.SetImage(picture);
     			textBox1.SelectionStart = 0;
     			textBox1.Paste();
 			    Clipboard.Clear();
@@ -816,7 +816,7 @@ namespace Galrevia
 			optForm.Controls.Add(this.titleLabel);
 			
 			optForm.ShowDialog();
-			dng.Dispose();
+			picture.Dispose();
 			}
 				else {
     	try

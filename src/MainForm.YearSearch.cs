@@ -26,9 +26,9 @@ namespace Galrevia
 			
 			// The box must hold exactly two space-separated words: the search term, then the year.
 			// A double space gives an empty word and three parts, so nothing runs.
-			string[] servernames = toolStripTextBox2.Text.ToString().Split(new char[] { ' ' });
+			string[] searchWords = toolStripTextBox2.Text.Split(new char[] { ' ' });
 
-			if (servernames.Length == 2)
+			if (searchWords.Length == 2)
 				
 			{
 				
@@ -50,8 +50,8 @@ namespace Galrevia
 					                                  	
 					// Both the term and each file name are lower-cased with the invariant culture,
 					// so the match ignores case in the same way on any system locale.
-					string SearchString = servernames[0].ToLower(CultureInfo.InvariantCulture);
-				    string datestring = servernames[1];
+					string SearchString = searchWords[0].ToLower(CultureInfo.InvariantCulture);
+				    string datestring = searchWords[1];
 
 				    String br = "<br>" + "<br>";
 				    String val = "";
@@ -63,7 +63,7 @@ namespace Galrevia
 				 
 				    RichTextBox rtb = new RichTextBox();
 				 
-				    string gh = "<!DOCTYPE HTML PUBLIC '-//W3C//DTD HTML 4.0 Transitional//EN' 'http://www.w3.org/TR/html4/loose.dtd'>" +
+				    string style = "<!DOCTYPE HTML PUBLIC '-//W3C//DTD HTML 4.0 Transitional//EN' 'http://www.w3.org/TR/html4/loose.dtd'>" +
 				        "<html><head><title>Search</title>" +   
 				        "<meta http-equiv='Content-Type' content='text/html; charset=iso-8859-1'> " +
 				        "<meta name='description' content='PRIBETOR-Voyager Search Results'> " +
@@ -71,9 +71,9 @@ namespace Galrevia
 				        "</head><body oncontextmenu='return false;' bgcolor='#FFFFFF' text='#000000' link='#3300FF' vlink='#993333' alink='#CC0033'><p align='center'><big>" + "PRIBETOR-Voyager Search" + "<br>" + "On the Desktop" + "</big></p>"+ "<center>"
 				 	  + "<img src='file:///C:/Program Files (x86)/PRIBETOR-Voyager/Images/jvppix.bmp' width='32' height='32' border='0' alt='PRIBETOR-Voyager'>" + "</center><br><center>";
 				 
-				 string gh2 = "</center></body></html>";
+				 string endpage = "</center></body></html>";
 				 
-				 rtb.Text = gh;
+				 rtb.Text = style;
 				
 				 IFormatProvider format = System.Globalization.NumberFormatInfo.InvariantInfo;   
 				    
@@ -266,7 +266,7 @@ namespace Galrevia
 				 
 				// The closing tags are appended even when the walk stopped early, so the page is
 				// always well-formed.
-				rtb.AppendText(gh2.ToString());
+				rtb.AppendText(endpage);
 				// Plain-text mode writes the markup characters as they are, without RTF
 				// formatting, so the file is valid HTML.
 				rtb.SaveFile(pathString, RichTextBoxStreamType.PlainText);
@@ -275,7 +275,7 @@ namespace Galrevia
 				
 				// The counter is advanced only after the page is saved. If the save throws, the
 				// same number is reused by the next search.
-				int integ = (int)numeralint + 1;
+				int integ = numeralint + 1;
 				
 				string numeralstring = Convert.ToString(integ,format);
 				
@@ -355,13 +355,13 @@ namespace Galrevia
 		void OnContentCreation_Click(object sender, EventArgs e)
 		{
 			
-			string[] servernames = toolStripTextBox2.Text.ToString().Split(new char[] { ' ' });
+			string[] searchWords = toolStripTextBox2.Text.Split(new char[] { ' ' });
 			
-			string text6 = toolStripTextBox2.Text.ToString();
+			string stxtValue = toolStripTextBox2.Text;
 			
 			// Same two-word rule as the search itself. Any other count shows the input message and
 			// stops.
-			if (servernames.Length > 2 || servernames.Length < 2)
+			if (searchWords.Length > 2 || searchWords.Length < 2)
 			{
 				
 				MessageBox.Show(ModifiedContentText,
@@ -373,7 +373,7 @@ namespace Galrevia
 						    	return;
 						    	
 			}
-			else if (text6 != null && text6.Length > 0)
+			else if (stxtValue != null && stxtValue.Length > 0)
 				
 			{
 				FolderBrowserDialog browseerdialog = new FolderBrowserDialog();
@@ -413,7 +413,7 @@ namespace Galrevia
 			 }
 			
 			}
-			else if (text6 == null && text6.Length == 0)
+			else if (stxtValue == null && stxtValue.Length == 0)
 			{
 				MessageBox.Show(ModifiedContentText,
 						    	ModifiedContentCap,
@@ -454,9 +454,9 @@ namespace Galrevia
 		private void OnSearchDoContentCreation(DirectoryInfo info)
 		{
 			
-			string[] servernames = toolStripTextBox2.Text.ToString().Split(new char[] { ' ' });
+			string[] searchWords = toolStripTextBox2.Text.Split(new char[] { ' ' });
 
-			if (servernames.Length == 2)
+			if (searchWords.Length == 2)
 				
 			{
 				
@@ -476,8 +476,8 @@ namespace Galrevia
 					// A trailing space is added, so the term only matches when a space follows it
 					// in the content. For example, "cat" matches "cat food" but not "cat." or
 					// "cat" at the very end of the file.
-					string SearchString = servernames[0].ToLower(CultureInfo.InvariantCulture) + " ";
-				    string datestring = servernames[1];
+					string SearchString = searchWords[0].ToLower(CultureInfo.InvariantCulture) + " ";
+				    string datestring = searchWords[1];
 
 				    String br = "<br>" + "<br>";
 				    String val = "";
@@ -489,7 +489,7 @@ namespace Galrevia
 				 
 				    RichTextBox rtb = new RichTextBox();
 				 
-				    string gh = "<!DOCTYPE HTML PUBLIC '-//W3C//DTD HTML 4.0 Transitional//EN' 'http://www.w3.org/TR/html4/loose.dtd'>" +
+				    string style = "<!DOCTYPE HTML PUBLIC '-//W3C//DTD HTML 4.0 Transitional//EN' 'http://www.w3.org/TR/html4/loose.dtd'>" +
 				        "<html><head><title>Search</title>" +   
 				        "<meta http-equiv='Content-Type' content='text/html; charset=iso-8859-1'> " +
 				        "<meta name='description' content='PRIBETOR-Voyager Search Results'> " +
@@ -497,9 +497,9 @@ namespace Galrevia
 				        "</head><body oncontextmenu='return false;' bgcolor='#FFFFFF' text='#000000' link='#3300FF' vlink='#993333' alink='#CC0033'><p align='center'><big>" + "PRIBETOR-Voyager Search" + "<br>" + "On the Desktop" + "</big></p>"+ "<center>"
 				 	  + "<img src='file:///C:/Program Files (x86)/PRIBETOR-Voyager/Images/jvppix.bmp' width='32' height='32' border='0' alt='PRIBETOR-Voyager'>" + "</center><br><center>";
 				 
-				 string gh2 = "</center></body></html>";
+				 string endpage = "</center></body></html>";
 				 
-				 rtb.Text = gh;
+				 rtb.Text = style;
 				
 				 IFormatProvider format = System.Globalization.NumberFormatInfo.InvariantInfo;   
 				    
@@ -542,12 +542,12 @@ namespace Galrevia
 				      filename = file.Name.ToString();
 				      // Every file is read fully as text, whatever its type, so large or binary
 				      // files are loaded whole into memory before the match.
-				      string file22 = FileText(file).ToLower(CultureInfo.InvariantCulture).ToString();
+				      string contents = FileText(file).ToLower(CultureInfo.InvariantCulture);
 					   int year = file.CreationTime.Year;
 				       IFormatProvider culture1 = System.Globalization.NumberFormatInfo.InvariantInfo;
 				       int year1 = (int)Convert.ToDecimal(datestring, culture1);
 				      
-				      if (file22.Contains(SearchString))
+				      if (contents.Contains(SearchString))
 				         if (year1 == year)
 				      {
 				        rtb.AppendText(beg.ToString() + HtmlText(val) + cntr.ToString() + HtmlText(filename) + end.ToString());
@@ -568,14 +568,14 @@ namespace Galrevia
 				    	
 					          val = file.FullName.ToString();
 					          filename = file.Name.ToString();
-					          string file11 = FileText(file).ToLower(CultureInfo.InvariantCulture).ToString();
+					          string contents = FileText(file).ToLower(CultureInfo.InvariantCulture);
 					          int year = file.CreationTime.Year;
 				          IFormatProvider culture1 = System.Globalization.NumberFormatInfo.InvariantInfo;
 				          int year1 = (int)Convert.ToDecimal(datestring, culture1);
 					       
 					       
 					       
-				         if (file11.Contains(SearchString))
+				         if (contents.Contains(SearchString))
 				         if (year1 == year)
 				    	  {
 					        rtb.AppendText(beg.ToString() + HtmlText(val) + cntr.ToString() + HtmlText(filename) + end.ToString());
@@ -593,7 +593,7 @@ namespace Galrevia
 				    	
 					         val = files.FullName.ToString();
 					         filename = files.Name.ToString();
-					         string file2 = FileText(files).ToLower(CultureInfo.InvariantCulture).ToString();
+					         string contents = FileText(files).ToLower(CultureInfo.InvariantCulture);
 					         int year = files.CreationTime.Year;
 				         IFormatProvider culture1 = System.Globalization.NumberFormatInfo.InvariantInfo;
 				        int year1 = (int)Convert.ToDecimal(datestring, culture1);
@@ -601,7 +601,7 @@ namespace Galrevia
 				         
 				         
 				         
-				         if (file2.Contains(SearchString))
+				         if (contents.Contains(SearchString))
 				         if (year1 == year)
 				    	    {
 					        rtb.AppendText(beg.ToString() + HtmlText(val) + cntr.ToString() + HtmlText(filename) + end.ToString());
@@ -620,7 +620,7 @@ namespace Galrevia
 				    	
 					         val = filess.FullName.ToString();
 					         filename = filess.Name.ToString();
-					         string file3 = FileText(filess).ToLower(CultureInfo.InvariantCulture).ToString();
+					         string contents = FileText(filess).ToLower(CultureInfo.InvariantCulture);
 					         int year = filess.CreationTime.Year;
 					      IFormatProvider culture1 = System.Globalization.NumberFormatInfo.InvariantInfo;
 				        int year1 = (int)Convert.ToDecimal(datestring, culture1);
@@ -628,7 +628,7 @@ namespace Galrevia
 					       
 					       
 					       
-				         if (file3.Contains(SearchString))
+				         if (contents.Contains(SearchString))
 				         if (year1 == year)
 				    	    {
 					        rtb.AppendText(beg.ToString() + HtmlText(val) + cntr.ToString() + HtmlText(filename) + end.ToString());
@@ -672,12 +672,12 @@ namespace Galrevia
 				 catch(UnauthorizedAccessException uae)
 				 { Console.Write(uae); }
 				 
-				rtb.AppendText(gh2.ToString());
+				rtb.AppendText(endpage);
 				rtb.SaveFile(pathString, RichTextBoxStreamType.PlainText);
 				rtb.Dispose();
 				
 				
-				int integ = (int)numeralint + 1;
+				int integ = numeralint + 1;
 				
 				string numeralstring = Convert.ToString(integ,format);
 				
